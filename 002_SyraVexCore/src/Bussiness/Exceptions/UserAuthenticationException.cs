@@ -1,0 +1,16 @@
+using System;
+using SyraVex.Core.Resources;
+
+namespace SyraVex.Core.Bussiness.Exceptions
+{
+    public class UserAuthenticationException : Exception
+    {
+        public override string Message
+        {
+            get
+            {
+                return GeneralStrings.UserAuthenticationError;
+            }
+        }
+    }
+}

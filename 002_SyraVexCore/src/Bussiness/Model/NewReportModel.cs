@@ -1,0 +1,7 @@
+namespace SyraVex.Core.Bussiness.Model
+{
+	public class NewReportModel
+	{
+		public string Data { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace SyraVex.Core.Bussiness.Model
+{
+    public class ParametersModel
+    {
+        public DataParametersModel Data { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace SyraVex.Core.DataAccess.Remote.Dto
+{
+	public class NewReportDto
+	{
+        public string Data { get; set; }
+	}
+}

@@ -1,0 +1,7 @@
+namespace SyraVex.Core.DataAccess.Syncronization.Models
+{
+    public class SyncronizationModel
+    {
+        public string Id { get; set; }
+    }
+}

@@ -1,0 +1,47 @@
+using Android.Net;
+using Android.Views;
+using AndroidX.RecyclerView.Widget;
+using SyraVex.Core.Bussiness.Model;
+using SyraVex.Droid.ViewHelper.ViewHolder;
+using System;
+using System.Collections.ObjectModel;
+
+namespace SyraVex.Droid.ViewHelper.Adapters
+{
+    public class TutorialDocumentAdapter : RecyclerView.Adapter
+    {
+        private readonly Collection<DocumentsModel> tutorialsModel;
+        private readonly Action<Uri> openVideo;
+
+        public TutorialDocumentAdapter(Collection<DocumentsModel> tutorials, Action<Uri> action)
+        {
+            tutorialsModel = tutorials;
+            openVideo = action;
+        }
+
+        public override int ItemCount => tutorialsModel.Count;
+
+        public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
+        {
+            (holder as TutorialsDocumentsViewHolder).BindView(position, holder as TutorialsDocumentsViewHolder, tutorialsModel);
+        }
+
+        private void GetVideo(int position)
+        {
+            Uri videoUri = Uri.Parse(tutorialsModel[position].Url);
+            openVideo(videoUri);
+        }
+
+        public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)
+        {
+            View itemView = null;
+
+            if (parent != null)
+            {
+                itemView = LayoutInflater.From(parent.Context).Inflate(Resource.Layout.item_tutorials_document, parent, false);
+            }
+
+            return new TutorialsDocumentsViewHolder(itemView, GetVideo);
+        }
+    }
+}
