@@ -6,7 +6,6 @@ using SyraVex.Core.Bussiness.Enumerations;
 using SyraVex.Core.Bussiness.Exceptions;
 using SyraVex.Core.Bussiness.Model;
 using SyraVex.Core.DataAccess.Local.Entities;
-using SyraVex.Core.Services.Azure;
 using Microsoft.WindowsAzure.MobileServices;
 using Realms;
 
@@ -125,7 +124,7 @@ namespace SyraVex.Core.DataAccess.Local
                         });
                         break;
                     default:
-                        if(updateQuantityLocalModel.AuditsPlaceQuantityAvailable == AuditsPlace.Store){
+                        if(updateQuantityLocalModel.AuditsPlaceQuantityAvailable == AuditsPlaceQuantityAvailable.Store){
                             realm.Write(() =>
                             {
                                 realm.All<AuditsEntity>()

@@ -1,0 +1,8 @@
+namespace SyraVex.Core.Bussiness.Enumerations
+{
+    public enum AuditsPlaceQuantityAvailable
+    {
+        Store,
+        StoreWarehouse
+    }
+}

@@ -1,0 +1,8 @@
+namespace SyraVex.Core.Bussiness.Enumerations
+{
+    public enum KindOfMethodRecord
+    {
+        Manual,
+        MachineAssistedSearchExactTerm
+    }
+}

@@ -1,0 +1,10 @@
+namespace SyraVex.Core.Bussiness.Enumerations
+{
+    public enum RegisterType
+    {
+        Inventory,
+        Out,
+        Audits,
+        Update
+    }
+}

@@ -1,0 +1,7 @@
+namespace SyraVex.Core.Bussiness.Platform
+{
+    public interface ICrashAnalitycs
+    {
+        void InitialiceService();
+    }
+}

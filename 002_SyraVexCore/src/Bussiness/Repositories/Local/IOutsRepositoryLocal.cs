@@ -1,0 +1,13 @@
+using System.Collections.Generic;
+using SyraVex.Core.Bussiness.Model;
+
+namespace SyraVex.Core.Bussiness.Repositories.Local
+{
+    public interface IOutsRepositoryLocal
+    {
+        void Save(ProductModel productModel);
+        void UpdateQuantity(UpdateQuantityLocalModel updateQuantityLocalModel);
+        IEnumerable<ProductModel> Get();
+        void DeleteAll();
+    }
+}

@@ -1,0 +1,30 @@
+namespace SyraVex.Core.DataAccess.Local.Entities
+{
+    using Realms;
+
+    [Preserve(AllMembers = true)]
+    public class ProductEntity : RealmObject
+    {
+        [Preserve]
+        [PrimaryKey]
+        public string Id { get; set; }
+
+        [Preserve]
+        public string Upc { get; set; }
+
+        [Preserve]
+        public string ProductName { get; set; }
+
+        [Preserve]
+        public string BuyerItemCode { get; set; }
+
+        [Preserve]
+        public string CategoryName { get; set; }
+
+        [Preserve]
+        public bool Catalog { get; set; }
+
+        [Preserve]
+        public string Url { get; set; }
+    }
+}
