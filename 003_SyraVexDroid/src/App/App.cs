@@ -8,10 +8,10 @@ using SyraVex.Droid.DependencyInjection;
 using Android.Gms.Common;
 using SyraVex.Droid.Services;
 using Microsoft.WindowsAzure.MobileServices;
-using SyraVex.Droid.Platform.Firebase;
 
 namespace SyraVex.Droid.App
 {
+    [Application]
     public class App : Application
     {
         private static readonly string TAG = "MainActivity";

@@ -1,6 +1,6 @@
 using Android.App;
 using Android.Content;
-using Android.Net.Nsd;
+using Autofac;
 using SyraVex.Core.Bussiness.Domain;
 using SyraVex.Core.Bussiness.Platform;
 using SyraVex.Core.Bussiness.Validators;

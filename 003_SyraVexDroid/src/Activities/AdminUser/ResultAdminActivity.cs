@@ -1,14 +1,16 @@
 using System.Collections.Generic;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
 using Android.Views;
+using Android.Widget;
 using Autofac;
 using CheeseBind;
 using SyraVex.Core.Bussiness.Model;
 using SyraVex.Core.Bussiness.Platform;
-using SyraVex.Core.Helper;
+using SyraVex.Core.Resources;
 using SyraVex.Droid.App;
 using SyraVex.Droid.Views.Activities.Base;
 using Newtonsoft.Json;
@@ -138,6 +140,77 @@ namespace SyraVex.Droid.Activities.AdminUser
             recyclerview_fileDocuments1.SetLayoutManager(linearManager);
             recyclerview_fileDocuments1.SetAdapter(imagesAdapter);
             recyclerview_fileDocuments1.Visibility = ViewStates.Visible;
+        }
+    }
+
+    [Activity(Theme = "@style/AppTheme.NoActionBar", ScreenOrientation = ScreenOrientation.Portrait)]
+    public class ResultAdminActivity : BaseActivity
+    {
+        private readonly IPreferencesManager sharedPreferences = App.App.GetInstance.GetResolver.Resolve<IPreferencesManager>();
+        private ImagesViewModel imagesViewModel;
+
+        [BindView(Resource.Id.textview_result_title)]
+        private readonly TextView textviewResultTitle;
+
+        public ResultAdminActivity() { }
+
+        protected override void OnCreate(Bundle savedInstanceState)
+        {
+            base.OnCreate(savedInstanceState);
+
+            SetContentView(Resource.Layout.activity_result_admin);
+
+            Cheeseknife.Bind(this);
+
+            textviewResultTitle.Text = Intent.GetStringExtra("isInvoice");
+        }
+
+        [OnClick(Resource.Id.relativelayout_option_list)]
+        private void GoToListAlrezaOnClick(object sender, EventArgs e)
+        {
+            Intent searchActivity = new Intent(this, typeof(Views.Activities.SearchStore.SearchStoreActivity));
+            StartActivityForResult(searchActivity, requestCodeSearchLocation);
+        }
+
+        protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+        {
+            base.OnActivityResult(requestCode, resultCode, data);
+            if (requestCode == requestCodeSearchLocation && resultCode == Result.Ok)
+            {
+                GetImages();
+            }
+        }
+
+        private void GetImages()
+        {
+            ViewModelManager managerImages = new ViewModelManager();
+            imagesViewModel = ViewModelProviders.Of(this).Get(Class.FromType(typeof(ImagesViewModel))) as ImagesViewModel;
+            managerImages.AddViewModel(imagesViewModel, OnImagesSuccess, OnImagesError);
+
+            UserModel userModel = sharedPreferences.GetUser();
+            int typeFile = Intent.GetStringExtra("isInvoice") == "Invoice" ? 1 : 2;
+            imagesViewModel.SetParams(userModel.TokenType, userModel.AccessToken, typeFile, "&storeNumber=" + sharedPreferences.GetStore().StoreNumber);
+            imagesViewModel.InitObserver();
+        }
+
+        private void OnImagesError(System.Exception obj)
+        {
+            Toast.MakeText(this, obj.Message, ToastLength.Long).Show();
+        }
+
+        private void OnImagesSuccess(DocumentsTutorialModel obj)
+        {
+            if (obj is null || obj.Documents is null || !obj.Documents.Any())
+            {
+                Toast.MakeText(this, GeneralStrings.ErrorEmptyDataMessage, ToastLength.Long).Show();
+                return;
+            }
+
+            using (Intent intent = new Intent(this, typeof(ResImageActivity)))
+            {
+                intent.PutExtra("reports", JsonConvert.SerializeObject(obj.Documents));
+                StartActivity(intent);
+            }
         }
     }
 }

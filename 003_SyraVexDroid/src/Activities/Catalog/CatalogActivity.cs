@@ -18,7 +18,6 @@ using SyraVex.Droid.Views.Activities.Base;
 using SyraVex.Droid.Views.Activities.Inventory;
 using SyraVex.Droid.Views.Activities.Outs;
 using SyraVex.Droid.Widget;
-using Google.Android.Material.Dialog;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -18,8 +18,6 @@ using SyraVex.Droid.Views.Activities.Base;
 using System;
 using System.Collections.ObjectModel;
 using System.Linq;
-using static Android.Provider.ContactsContract.CommonDataKinds;
-using static Android.Provider.DocumentsContract;
 
 namespace SyraVex.Droid.Activities.Tutorials
 {

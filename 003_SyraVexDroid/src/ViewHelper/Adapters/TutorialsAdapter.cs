@@ -4,6 +4,7 @@ using AndroidX.RecyclerView.Widget;
 using SyraVex.Core.Bussiness.Model;
 using SyraVex.Droid.ViewHelper.ViewHolder;
 using System;
+using Uri = Android.Net.Uri;
 using System.Collections.ObjectModel;
 
 namespace SyraVex.Droid.ViewHelper.Adapters

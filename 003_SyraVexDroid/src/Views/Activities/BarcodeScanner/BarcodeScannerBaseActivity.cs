@@ -107,7 +107,7 @@ namespace SyraVex.Droid.Views.Activities.BarcodeScanner
         public void SaveProduct(ProductModel productModel)
         {
           
-            if (syncronizationRecordKey == ValidatorsConstants.KeyInventoryRecord)
+            if (syncronizationRecordKey == SyncronizationConstants.KeyInventoryRecord)
             {
                 inventoryDomain.Save(productModel);
                 return;
@@ -285,7 +285,7 @@ namespace SyraVex.Droid.Views.Activities.BarcodeScanner
             return products.ToList().Find(item => item.Upc.Trim().Equals(upc));
         }
 
-        private bool IsInventoryRecord() => syncronizationRecordKey == ValidatorsConstants.KeyInventoryRecord;
+        private bool IsInventoryRecord() => syncronizationRecordKey == SyncronizationConstants.KeyInventoryRecord;
 
         private void SaveRecordStartDate()
         {

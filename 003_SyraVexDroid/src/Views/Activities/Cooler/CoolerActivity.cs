@@ -120,16 +120,16 @@ namespace SyraVex.Droid.Views.Activities.Cooler
         {
             switch (nextActivity)
             {
-                case Resource.Id.linearlayout_inventory:
+                case Resource.Id.linearlayout_option_inventory:
                     StartActivity(Java.Lang.Class.FromType(typeof(Inventory.InventoryActivity)));
                     break;
-                case Resource.Id.linearlayout_audits_postcuts:
+                case Resource.Id.linearlayout_option_audits:
                     StartActivity(Java.Lang.Class.FromType(typeof(Audits.AuditsActivity)));
                     break;
-                case Resource.Id.linearlayout_invoices:
+                case Resource.Id.linearlayout_option_invoices:
                     StartActivity(Java.Lang.Class.FromType(typeof(SyraVex.Droid.Activities.Invoices.InvoiceActivity)));
                     break;
-                case Resource.Id.linearlayout_pictures:
+                case Resource.Id.linearlayout_option_pictures:
                     StartActivity(Java.Lang.Class.FromType(typeof(SyraVex.Droid.Activities.DisplayPictures.PicturesOptionsActivity)));
                     break;
                 default:

@@ -16,7 +16,7 @@ using SyraVex.Core.Resources;
 using SyraVex.Droid.ViewHelper.Adapters;
 using SyraVex.Droid.ViewHelper.Adapters.Interfaces;
 using SyraVex.Droid.Views.Activities.BarcodeScanner;
-using Clans.FabLib;
+using Soldania.FabLib;
 using SyraVex.Droid.Widget;
 using Android.Graphics.Drawables;
 using System.Reactive;
@@ -25,12 +25,10 @@ using Autofac;
 using SyraVex.Droid.App;
 using Android.Graphics;
 using Android.Content.Res;
-using SyraVex.Droid.ViewHelper.Adapters.Interfaces.Registrations;
 using SyraVex.Droid.Activities.Catalog;
 using ZXing.Mobile;
 using AndroidX.RecyclerView.Widget;
 using Android.Widget;
-using ZXing.Net.Mobile.Android;
 
 namespace SyraVex.Droid.Views.Activities.Inventory
 {
@@ -73,16 +71,16 @@ namespace SyraVex.Droid.Views.Activities.Inventory
         private RecyclerView recyclverViewProducts;
 
         [BindView(Resource.Id.floatingActionButton_catalog)]
-        private Clans.FabLib.FloatingActionButton floatingActionButtonCatalog;
+        private Soldania.FabLib.FloatingActionButton floatingActionButtonCatalog;
 
         [BindView(Resource.Id.floatingActionButton_manually)]
-        private Clans.FabLib.FloatingActionButton floatingActionButtonManually;
+        private Soldania.FabLib.FloatingActionButton floatingActionButtonManually;
 
         [BindView(Resource.Id.floatingActionButton_scan_code)]
-        private Clans.FabLib.FloatingActionButton floatingActionButtonScanCode;
+        private Soldania.FabLib.FloatingActionButton floatingActionButtonScanCode;
 
         [BindView(Resource.Id.floatingActionButtonMenu)]
-        private Clans.FabLib.FloatingActionMenu FloatingActionButtonMenu;
+        private Soldania.FabLib.FloatingActionMenu FloatingActionButtonMenu;
 
         [BindView(Resource.Id.imageview_background)]
         private ImageView imageViewBackground;
@@ -308,7 +306,7 @@ namespace SyraVex.Droid.Views.Activities.Inventory
         private void RequestFocusByPositionItem(int position)
         {
             var viewHolder = recyclverViewProducts.FindViewHolderForAdapterPosition(position);
-            var item = viewHolder?.ItemView?.FindViewById<EditText>(Resource.Id.edittext_quantity);
+            var item = viewHolder?.ItemView?.FindViewById<EditText>(Resource.Id.edittext_product_quantity);
             item?.RequestFocus();
         }
 
@@ -329,7 +327,7 @@ namespace SyraVex.Droid.Views.Activities.Inventory
             RecyclerView.ViewHolder lastValidViewHolder = recyclverViewProducts.FindViewHolderForAdapterPosition(adapter.ItemCount - 2);
             if (lastValidViewHolder != null && lastValidViewHolder.ItemView != null)
             {
-                Space itemSpace = lastValidViewHolder.ItemView.FindViewById<Space>(Resource.Id.space_bottom);
+                Space itemSpace = lastValidViewHolder.ItemView.FindViewById<Space>(Resource.Id.space_last_item);
                 if (itemSpace != null)
                 {
                     itemSpace.Visibility = ViewStates.Gone;
@@ -493,7 +491,7 @@ namespace SyraVex.Droid.Views.Activities.Inventory
         /// <param name="quantity"> new quantity</param>
         public void UpdateQuantityInventory(string upc, string quantity)
         {
-            UpdateQuantity(upc, quantity, RegisterType.Update);
+            UpdateQuantity(upc, quantity, RegisterType.Inventory);
         }
         #endregion
     }

@@ -27,7 +27,6 @@ using Java.Lang;
 using SyraVex.Droid.Activities.AdminUser;
 using Android.Content;
 using Environment = System.Environment;
-using Android.Settings;
 using SyraVex.Droid.App;
 using SyraVex.Droid.Widget.DialogsManager.DialogsType;
 

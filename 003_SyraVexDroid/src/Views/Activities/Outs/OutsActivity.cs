@@ -15,7 +15,7 @@ using AndroidX.Core.Content;
 using AndroidX.RecyclerView.Widget;
 using Autofac;
 using CheeseBind;
-using Clans.FabLib;
+using Soldania.FabLib;
 using Google.Android.Material.TextField;
 using SyraVex.Core.Bussiness.Constants;
 using SyraVex.Core.Bussiness.Domain;
@@ -23,7 +23,6 @@ using SyraVex.Core.Bussiness.Enumerations;
 using SyraVex.Core.Bussiness.Model;
 using SyraVex.Core.Resources;
 using SyraVex.Droid.App;
-using SyraVex.Droid.Dialog.Alert;
 using SyraVex.Droid.ViewHelper.Adapters;
 using SyraVex.Droid.ViewHelper.Adapters.Interfaces;
 using SyraVex.Droid.Views.Activities.BarcodeScanner;
@@ -296,7 +295,7 @@ namespace SyraVex.Droid.Views.Activities.Outs
                 return;
             }
             View itemProduct = holder.ItemView;
-            EditText editTextQuantity = itemProduct.FindViewById<EditText>(Resource.Id.edittext_quantity);
+            EditText editTextQuantity = itemProduct.FindViewById<EditText>(Resource.Id.edittext_product_quantity);
             editTextQuantity.RequestFocus();
         }
 
@@ -311,7 +310,7 @@ namespace SyraVex.Droid.Views.Activities.Outs
 
             if (holder != null && holder.ItemView != null)
             {
-                Space space = holder.ItemView.FindViewById<Space>(Resource.Id.space_item_product);
+                Space space = holder.ItemView.FindViewById<Space>(Resource.Id.space_last_item);
 
                 if (space != null)
                 {

@@ -1,0 +1,7 @@
+namespace SyraVex.Droid.ViewHelper.Adapters.Interfaces
+{
+    public interface IEventCatalogHandler
+    {
+        void itemSelected(string product);
+    }
+}
