@@ -225,7 +225,7 @@ namespace SyraVex.Stubs.Device
                     Describe(dialog.View, 1, output);
                 }
             }
-            output.AddRange(ActivityThread.TakeEvents().Select(e => e.Kind == "toast" ? "toast " + Quote(e.Text) : "left the app: " + e.Text));
+            output.AddRange(ActivityThread.TakeEvents().Select(e => e.Kind == "toast" ? "toast " + Quote(e.Text) : e.Kind == "dialog" ? "dialog closed with its screen: " + Quote(e.Text) : "left the app: " + e.Text));
             if (ActivityThread.Scanner is (string top, string bottom))
             {
                 output.Add("scanner open " + Quote(top) + " / " + Quote(bottom));

@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Headers;
+using System.Threading.Tasks;
 using Autofac;
 using Newtonsoft.Json.Linq;
 using SyraVex.Core.Bussiness.Constants;
@@ -94,28 +93,28 @@ namespace SyraVex.Tests
         }
 
         [Fact]
-        public void RecordsWaitOfflineAndArePushedWhenTheNetworkComesBack()
+        public async Task RecordsWaitOfflineAndArePushedWhenTheNetworkComesBack()
         {
             var sync = container.Resolve<ISyncronizationManager>();
-            sync.InitializeAzureMobileServiceAsync().Wait();
+            await sync.InitializeAzureMobileServiceAsync();
             network.Online = false;
             var upc = DateTime.Now.Ticks.ToString();
 
             container.Resolve<ProductsDomain>().SaveProductsToSync(new List<ProductModel> { new ProductModel { Upc = upc, ProductName = "Rose", StoreQuantity = "4" } },
                 "st-1011", "merch@syravex.test", DateTime.Now, DateTime.Now, SyncronizationConstants.KeyInventoryRecord, 0, "");
-            Assert.True(sync.ValidateHasRecordsToAsync().Result);
+            Assert.True(await sync.ValidateHasRecordsToAsync());
             network.Online = true;
-            sync.SyncAsync().Wait();
+            await sync.SyncAsync();
 
-            Assert.False(sync.ValidateHasRecordsToAsync().Result);
-            Assert.Contains(Get("tables/Inventory").Children<JObject>(), item => item.Value<string>("Upc") == upc && item.Value<int>("Quantity") == 4);
+            Assert.False(await sync.ValidateHasRecordsToAsync());
+            Assert.Contains(TestEnvironment.Server("tables/Inventory").Children<JObject>(), item => item.Value<string>("Upc") == upc && item.Value<int>("Quantity") == 4);
         }
 
         [Fact]
-        public void AnUploadedPictureComesBackAsADocumentOfItsType()
+        public async Task AnUploadedPictureComesBackAsADocumentOfItsType()
         {
             var sync = container.Resolve<ISyncronizationManager>();
-            sync.InitializeAzureMobileServiceAsync().Wait();
+            await sync.InitializeAzureMobileServiceAsync();
             var png = Convert.ToBase64String(Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR4nGNgYGD4DwABBAEAcCBlCwAAAABJRU5ErkJggg=="));
 
             container.Resolve<CategoriesDomain>().AddItemImageRecordToAsync($"{{\"fileName\":\"3033-Redding-Back Wall.jpg\",\"storenumber\":\"3033\",\"base64\":\"{png}\"}}", 2, "");
@@ -133,13 +132,6 @@ namespace SyraVex.Tests
 
             var error = Assert.Throws<InternetException>(() => container.Resolve<MessageDomain>().Fetch(token.TokenType, token.AccessToken));
             Assert.Equal(SyraVex.Core.Resources.GeneralStrings.MessageConnectionError, error.Message);
-        }
-
-        JToken Get(string path)
-        {
-            using var client = new HttpClient();
-            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue(token.TokenType, token.AccessToken);
-            return JToken.Parse(client.GetStringAsync(TestEnvironment.ServerUrl + path).Result);
         }
     }
 }

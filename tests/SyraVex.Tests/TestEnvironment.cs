@@ -3,13 +3,14 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
+using System.Net.Http;
+using System.Net.Http.Headers;
 using System.Reflection;
 using System.Runtime.CompilerServices;
-using System.Threading;
 using Autofac;
 using Autofac.Features.ResolveAnything;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using SyraVex.Core.Bussiness.DependencyInjection;
 using SyraVex.Core.Bussiness.Model;
 using SyraVex.Core.Bussiness.Platform;
@@ -21,7 +22,8 @@ namespace SyraVex.Tests
 {
     /// <summary>
     ///     Starts the API server stand-in on a free loopback port before any test runs, and points the app at it;
-    ///     each test gets its own personal folder (the Realm database and the sync store live there).
+    ///     each test gets its own personal folder (the Realm database and the sync store live there). The domains
+    ///     that the Droid app's Setup registers are resolved as concrete types.
     /// </summary>
     public static class TestEnvironment
     {
@@ -29,33 +31,45 @@ namespace SyraVex.Tests
 
         public static string Stubs => Metadata("Stubs");
 
-        static Process server;
-
         [ModuleInitializer]
         internal static void Start()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            ServerUrl = $"http://127.0.0.1:{port}/";
+            var server = StartServer();
+            AppDomain.CurrentDomain.ProcessExit += (s, e) => server.Process.Kill();
+            ServerUrl = server.Url;
             Environment.SetEnvironmentVariable("SYRAVEX_API_URL", ServerUrl);
-            server = Process.Start(new ProcessStartInfo("dotnet", $"{Program("Server")} --urls {ServerUrl}") { RedirectStandardOutput = true });
-            AppDomain.CurrentDomain.ProcessExit += (s, e) => server.Kill();
-            for (var attempt = 0; attempt < 100; attempt++)
+        }
+
+        /// <summary>Starts a server on a free loopback port, with its data file or a changed copy of it.</summary>
+        public static (Process Process, string Url) StartServer(Action<JObject> changeData = null)
+        {
+            var arguments = $"{Program("Server")} --urls http://127.0.0.1:0";
+            if (changeData != null)
             {
-                try
-                {
-                    using (new TcpClient("127.0.0.1", port))
-                    {
-                        return;
-                    }
-                }
-                catch (SocketException)
-                {
-                    Thread.Sleep(100);
-                }
+                var data = JObject.Parse(File.ReadAllText(Path.Combine(Stubs, "Server", "data.json")));
+                changeData(data);
+                var file = Path.Combine(Directory.CreateTempSubdirectory("syravex-data-").FullName, "data.json");
+                File.WriteAllText(file, data.ToString());
+                arguments += $" --data {file}";
             }
+            var server = Process.Start(new ProcessStartInfo("dotnet", arguments) { RedirectStandardOutput = true });
+            var line = server.StandardOutput.ReadLine();
+            while (!line.Contains("Now listening on: "))
+            {
+                line = server.StandardOutput.ReadLine();
+            }
+            return (server, line.Substring(line.IndexOf("http")) + "/");
+        }
+
+        /// <summary>GETs a path of the tests' server, or POSTs the body as JSON, with the merchandiser's token.</summary>
+        public static JToken Server(string path, object body = null)
+        {
+            using var client = new HttpClient { BaseAddress = new Uri(ServerUrl) };
+            var form = new FormUrlEncodedContent(new Dictionary<string, string> { ["username"] = "merch@syravex.test", ["password"] = "flowers1" });
+            var token = JObject.Parse(client.PostAsync("api/bulkuser/token", form).Result.Content.ReadAsStringAsync().Result).Value<string>("access_token");
+            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", token);
+            var response = body == null ? client.GetAsync(path).Result : client.PostAsync(path, new StringContent(JsonConvert.SerializeObject(body))).Result;
+            return JToken.Parse(response.EnsureSuccessStatusCode().Content.ReadAsStringAsync().Result);
         }
 
         public static string Program(string name) => Path.Combine(Stubs, name, "bin", Metadata("Configuration"), "net10.0", name + ".dll");

@@ -88,7 +88,7 @@ namespace Android.App
             }
         }
 
-        /// <summary>The toasts ("toast") and departures ("left") since the last call.</summary>
+        /// <summary>The toasts ("toast"), departures ("left") and dialogs that went with their screen ("dialog") since the last call.</summary>
         public static IReadOnlyList<(string Kind, string Text)> TakeEvents()
         {
             lock (events)
@@ -179,7 +179,6 @@ namespace Android.App
                 {
                     if (target.TouchListener != null && target.Enabled && target.TouchListener.OnTouch(target, new MotionEvent()))
                     {
-                        target.TouchListener.OnTouch(target, new MotionEvent());
                         refused = null;
                         return;
                     }
@@ -440,6 +439,10 @@ namespace Android.App
             Pause(activity);
             activity.IsFinishing = true;
             stack.Remove(activity);
+            foreach (var dialog in activity.Dialogs.OfType<AlertDialog>().Where(dialog => dialog.IsShowing))
+            {
+                AddEvent("dialog", dialog.Message);
+            }
             activity.Dialogs.Clear();
             receivers.RemoveAll(registration => registration.Owner == activity);
             permissionRequests.RemoveAll(request => request.Activity == activity);
