@@ -1,6 +1,6 @@
 // Stand-in for the floating-action-button widgets of the FAB library binding (com.github.soldania.fab):
-// a menu that starts closed with its buttons hidden and opens or closes when clicked, its buttons, and
-// their labels. 001's TypeMap maps the Java names to these classes.
+// a menu that starts closed with its buttons hidden and opens or closes when clicked, and its buttons.
+// 001's TypeMap maps the Java names to these classes.
 using Android.Content;
 using Android.Views;
 using Android.Widget;
@@ -12,13 +12,6 @@ namespace Soldania.FabLib
         public FloatingActionButton(Context context) : base(context)
         {
             Clickable = true;
-        }
-    }
-
-    public class Label : TextView
-    {
-        public Label(Context context) : base(context)
-        {
         }
     }
 

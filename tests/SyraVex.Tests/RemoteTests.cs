@@ -93,8 +93,9 @@ namespace SyraVex.Tests
         }
 
         [Fact]
-        public async Task RecordsWaitOfflineAndArePushedWhenTheNetworkComesBack()
+        public async Task RecordsWaitOfflineOrRefusedAndArePushedWhenTheServerTakesThem()
         {
+            var user = preferences.User;
             var sync = container.Resolve<ISyncronizationManager>();
             await sync.InitializeAzureMobileServiceAsync();
             network.Online = false;
@@ -104,6 +105,10 @@ namespace SyraVex.Tests
                 "st-1011", "merch@syravex.test", DateTime.Now, DateTime.Now, SyncronizationConstants.KeyInventoryRecord, 0, "");
             Assert.True(await sync.ValidateHasRecordsToAsync());
             network.Online = true;
+            preferences.User = null;
+            await sync.SyncAsync();
+            Assert.True(await sync.ValidateHasRecordsToAsync());
+            preferences.User = user;
             await sync.SyncAsync();
 
             Assert.False(await sync.ValidateHasRecordsToAsync());

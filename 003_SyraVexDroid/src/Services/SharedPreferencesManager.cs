@@ -19,9 +19,6 @@ namespace SyraVex.Droid.Services
         private const string KeyDateSession = "dateSession";
         private const string KeyFCMToken = "fcmToken";
         private const string KeyPictureCategories = "pictureCategories";
-        private const string KeyDateSendInventory = "dateSendInventory";
-        private const string KeyDateSendOut = "dateSendOut";
-        private const string KeyDateSendAudit = "dateSendAudit";
 
         private readonly ISharedPreferences preferences = Application.Context.GetSharedPreferences("syravex", FileCreationMode.Private);
 
@@ -106,25 +103,17 @@ namespace SyraVex.Droid.Services
 
         public void SaveSendInventory()
         {
-            SaveDateSend(KeyDateSendInventory);
             App.App.GetInstance.GetResolver.Resolve<InventoryDomain>().DeleteAll();
         }
 
         public void SaveSendOut()
         {
-            SaveDateSend(KeyDateSendOut);
             App.App.GetInstance.GetResolver.Resolve<OutsDomain>().DeleteAll();
         }
 
         public void SaveSendAudit()
         {
-            SaveDateSend(KeyDateSendAudit);
             App.App.GetInstance.GetResolver.Resolve<AuditsDomain>().DeleteAll();
-        }
-
-        private void SaveDateSend(string key)
-        {
-            preferences.Edit().PutString(key, DateTime.Now.ToString("o")).Apply();
         }
 
         private T Get<T>(string key)

@@ -227,7 +227,6 @@ namespace Android.App
                 return;
             }
             IsShowing = true;
-            Owner.Dialogs.Remove(this);
             Owner.Dialogs.Add(this);
             var listener = showListener;
             if (listener != null)

@@ -135,7 +135,7 @@ namespace Android.App
             {
                 if (!activity.OnOptionsItemSelected(item))
                 {
-                    activity.Fragments.Where(fragment => fragment.HasOptionsMenu).ToList().FirstOrDefault(fragment => fragment.OnOptionsItemSelected(item));
+                    activity.Fragments.Where(fragment => fragment.HasOptionsMenu).ToList().Any(fragment => fragment.OnOptionsItemSelected(item));
                 }
             });
         }

@@ -216,16 +216,12 @@ namespace Android.Content
 
         ISharedPreferencesEditor PutBoolean(string key, bool value);
 
-        ISharedPreferencesEditor Remove(string key);
-
         ISharedPreferencesEditor Clear();
 
         void Apply();
-
-        bool Commit();
     }
 
-    /// <summary>One preferences file, read once and written back on Apply/Commit.</summary>
+    /// <summary>One preferences file, read once and written back on Apply.</summary>
     internal sealed class SharedPreferences : Java.Lang.Object, ISharedPreferences
     {
         private static readonly Dictionary<string, SharedPreferences> open = new Dictionary<string, SharedPreferences>();
@@ -328,12 +324,6 @@ namespace Android.Content
                 return this;
             }
 
-            public ISharedPreferencesEditor Remove(string key)
-            {
-                changes[key] = null;
-                return this;
-            }
-
             public ISharedPreferencesEditor Clear()
             {
                 clear = true;
@@ -343,12 +333,6 @@ namespace Android.Content
             public void Apply()
             {
                 preferences.Write(changes, clear);
-            }
-
-            public bool Commit()
-            {
-                preferences.Write(changes, clear);
-                return true;
             }
         }
     }

@@ -11,11 +11,8 @@ namespace Android.Graphics
 {
     public struct Color
     {
-        internal readonly int Argb;
-
         public Color(int argb)
         {
-            Argb = argb;
         }
     }
 

@@ -10,7 +10,7 @@ using System.Threading;
 namespace Android.Runtime
 {
     /// <summary>The Java name of a bound class (used by the layout inflater for dotted tags).</summary>
-    [AttributeUsage(AttributeTargets.Class | AttributeTargets.Interface)]
+    [AttributeUsage(AttributeTargets.Class)]
     public sealed class RegisterAttribute : Attribute
     {
         public RegisterAttribute(string name)
@@ -21,7 +21,7 @@ namespace Android.Runtime
         public string Name { get; }
     }
 
-    [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue)]
+    [AttributeUsage(AttributeTargets.Parameter)]
     public sealed class GeneratedEnumAttribute : Attribute
     {
     }

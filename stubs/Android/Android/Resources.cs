@@ -96,16 +96,17 @@ namespace Android.Content.Res
         /// file: its default colour), as ARGB.</summary>
         internal static int GetColor(int id)
         {
-            if (names.TryGetValue(id, out var name) && values.TryGetValue((name.Type, name.Name), out var value))
+            var known = names.TryGetValue(id, out var name);
+            if (known && values.TryGetValue(name, out var value))
             {
                 return ParseColor(value.Trim());
             }
-            var selector = names.ContainsKey(id) && (name.Type == "color" || name.Type == "drawable") ? Xml(id, name.Type).Root : null;
+            var selector = known && (name.Type is "color" or "drawable") ? Xml(id, name.Type).Root : null;
             var items = selector?.Name.LocalName == "selector" ? selector.Elements("item").ToList() : new List<XElement>();
             var item = items.FirstOrDefault(element => !element.Attributes().Any(attribute => attribute.Name.LocalName.StartsWith("state_"))) ?? items.FirstOrDefault();
             var color = item?.Attributes().FirstOrDefault(attribute => attribute.Name.LocalName == "color")?.Value;
             return color != null ? ParseColor(color)
-                : throw new NotFoundException("Resource ID #0x" + id.ToString("x") + (names.ContainsKey(id) ? " (" + name.Type + "/" + name.Name + ")" : "") + " is not a colour or colour state list");
+                : throw new NotFoundException("Resource ID #0x" + id.ToString("x") + (known ? " (" + name.Type + "/" + name.Name + ")" : "") + " is not a colour or colour state list");
         }
 
         internal static void CheckDrawable(int id)

@@ -80,9 +80,6 @@ namespace Android.Locations
 {
     public enum Availability
     {
-        OutOfService = 0,
-        TemporarilyUnavailable = 1,
-        Available = 2
     }
 
     public interface ILocationListener
@@ -116,7 +113,7 @@ namespace Android.Locations
         public const string GpsProvider = "gps";
         public const string PassiveProvider = "passive";
 
-        private readonly List<(string Provider, ILocationListener Listener)> listeners = new List<(string, ILocationListener)>();
+        private readonly List<ILocationListener> listeners = new List<ILocationListener>();
         private Location last;
 
         internal LocationManager()
@@ -125,12 +122,12 @@ namespace Android.Locations
 
         public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener)
         {
-            listeners.Add((provider, listener));
+            listeners.Add(listener);
         }
 
         public void RemoveUpdates(ILocationListener listener)
         {
-            listeners.RemoveAll(registration => registration.Listener == listener);
+            listeners.RemoveAll(registered => registered == listener);
         }
 
         public string GetBestProvider(Criteria criteria, bool enabledOnly)
@@ -147,9 +144,9 @@ namespace Android.Locations
         internal void Deliver(double latitude, double longitude)
         {
             last = new Location(GpsProvider) { Latitude = latitude, Longitude = longitude };
-            foreach (var registration in listeners.ToList())
+            foreach (var listener in listeners.ToList())
             {
-                registration.Listener.OnLocationChanged(last);
+                listener.OnLocationChanged(last);
             }
         }
     }

@@ -16,7 +16,6 @@ namespace Android.Views
     public enum ViewStates
     {
         Visible = 0,
-        Invisible = 4,
         Gone = 8
     }
 
@@ -85,8 +84,6 @@ namespace Android.Views
 
         internal IOnTouchListener TouchListener { get; private set; }
 
-        internal int BackgroundResource { get; private set; }
-
         public event EventHandler Click
         {
             add
@@ -119,12 +116,10 @@ namespace Android.Views
 
         public void SetBackgroundResource(int resid)
         {
-            BackgroundResource = resid;
         }
 
         public void SetBackgroundColor(Color color)
         {
-            BackgroundResource = 0;
         }
 
         public bool RequestFocus()
@@ -209,16 +204,12 @@ namespace Android.Views
         /// <summary>The activity's content frame holding its layout.</summary>
         public View DecorView { get; internal set; }
 
-        internal WindowManagerFlags Flags { get; private set; }
-
         public void SetFlags(WindowManagerFlags flags, WindowManagerFlags mask)
         {
-            Flags = (Flags & ~mask) | (flags & mask);
         }
 
         public void ClearFlags(WindowManagerFlags flags)
         {
-            Flags &= ~flags;
         }
     }
 
@@ -287,7 +278,7 @@ namespace Android.Views
 
         public Java.Lang.ICharSequence TitleFormatted => title == null ? null : new Java.Lang.String(title);
 
-        public bool IsVisible { get; set; } = true;
+        public bool IsVisible => true;
 
         public IMenuItem SetTitle(string title)
         {
@@ -310,16 +301,12 @@ namespace Android.Views
             var items = ((Menu)menu).Items;
             foreach (var element in Resources.Xml(menuRes, "menu").Root.Descendants("item"))
             {
-                var item = new MenuItem(Resources.IdOf(LayoutInflater.Attribute(element, "id")), Resources.Text(LayoutInflater.Attribute(element, "title")))
-                {
-                    IsVisible = LayoutInflater.Attribute(element, "visible") != "false"
-                };
+                var item = new MenuItem(Resources.IdOf(LayoutInflater.Attribute(element, "id")), Resources.Text(LayoutInflater.Attribute(element, "title")));
                 var actionView = LayoutInflater.Attribute(element, "actionViewClass");
                 if (actionView != null)
                 {
                     item.ActionView = (View)Activator.CreateInstance(LayoutInflater.ViewType(actionView, element), context);
                 }
-                items.RemoveAll(existing => existing.ItemId == item.ItemId && item.ItemId != -1);
                 items.Add(item);
             }
         }
@@ -382,25 +369,13 @@ namespace Android.Views
                     view.Id = Resources.IdOf(value);
                     break;
                 case "visibility":
-                    view.Visibility = value == "gone" ? ViewStates.Gone : value == "invisible" ? ViewStates.Invisible : ViewStates.Visible;
-                    break;
-                case "enabled":
-                    view.Enabled = value != "false";
+                    view.Visibility = value == "gone" ? ViewStates.Gone : ViewStates.Visible;
                     break;
                 case "text" when view is Widget.TextView textView:
                     textView.Text = Resources.Text(value);
                     break;
                 case "hint" when view is Widget.TextView textView:
                     textView.Hint = Resources.Text(value);
-                    break;
-                case "hint" when view is Google.Android.Material.TextField.TextInputLayout layout:
-                    layout.Hint = Resources.Text(value);
-                    break;
-                case "checked" when view is Widget.CompoundButton button:
-                    button.Checked = value == "true";
-                    break;
-                case "src" when view is Widget.ImageView image:
-                    image.Source = value;
                     break;
                 case "menu" when view is Google.Android.Material.Navigation.NavigationBarView navigation:
                     new MenuInflater(context).Inflate(Resources.IdOf(value), navigation.Menu);
@@ -419,11 +394,11 @@ namespace Android.Views
         {
             var assembly = typeof(View).Assembly;
             registered ??= assembly.GetTypes()
-                .Where(type => type.IsDefined(typeof(Runtime.RegisterAttribute)) && typeof(View).IsAssignableFrom(type))
+                .Where(type => type.IsDefined(typeof(Runtime.RegisterAttribute)))
                 .ToDictionary(type => type.GetCustomAttribute<Runtime.RegisterAttribute>().Name.Replace('/', '.'));
             var type = tag.Contains('.')
                 ? registered.GetValueOrDefault(tag) ?? Java.Interop.TypeManager.GetJavaToManagedType(tag.Replace('.', '/'))
-                : new[] { "Android.Widget.", "Android.Views.", "Android.Webkit." }.Select(space => assembly.GetType(space + tag)).FirstOrDefault(found => found != null);
+                : assembly.GetType("Android.Widget." + tag) ?? assembly.GetType("Android.Webkit." + tag);
             if (type == null || !typeof(View).IsAssignableFrom(type))
             {
                 throw new InflateException(Where(where) + ": Error inflating class " + tag);

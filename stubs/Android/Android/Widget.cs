@@ -38,13 +38,6 @@ namespace Android.Widget
         }
     }
 
-    public class ScrollView : FrameLayout
-    {
-        public ScrollView(Context context) : base(context)
-        {
-        }
-    }
-
     public class Toolbar : ViewGroup
     {
         public Toolbar(Context context) : base(context)

@@ -151,10 +151,6 @@ namespace AndroidX.Fragment.App
 
         public FragmentActivity Activity { get; private set; }
 
-        public Context Context => Activity;
-
-        public View View { get; private set; }
-
         public bool HasOptionsMenu
         {
             get => hasOptionsMenu;
@@ -208,10 +204,10 @@ namespace AndroidX.Fragment.App
             Activity = activity;
             ContainerId = containerId;
             OnAttach(activity);
-            View = OnCreateView(LayoutInflater.From(activity), container, null);
-            if (View != null)
+            var view = OnCreateView(LayoutInflater.From(activity), container, null);
+            if (view != null)
             {
-                container.AddView(View);
+                container.AddView(view);
             }
             if (activity.Resumed)
             {

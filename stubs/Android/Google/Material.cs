@@ -44,7 +44,7 @@ namespace Google.Android.Material.TextField
         /// <summary>Its own hint, else the hint its TextInputLayout shows for it.</summary>
         public override string Hint
         {
-            get => base.Hint ?? (Parent as TextInputLayout ?? Parent?.Parent as TextInputLayout)?.Hint;
+            get => base.Hint ?? (Parent as TextInputLayout)?.Hint;
             set => base.Hint = value;
         }
     }

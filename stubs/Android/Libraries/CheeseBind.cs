@@ -8,7 +8,7 @@ using Android.Views;
 
 namespace CheeseBind
 {
-    [AttributeUsage(AttributeTargets.Field | AttributeTargets.Property)]
+    [AttributeUsage(AttributeTargets.Field)]
     public sealed class BindViewAttribute : Attribute
     {
         public BindViewAttribute(int resourceId)
