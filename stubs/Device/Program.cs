@@ -1,4 +1,4 @@
-// The device: stands in for the phone that runs the app (shared/DEVICE.md). It starts the app through
+// The device: stands in for the phone that runs the app (see README). It starts the app through
 // the Android stand-in's host (Android.App.ActivityThread), reads commands from standard input, runs the
 // app until idle after each, and prints the screen.
 using System;

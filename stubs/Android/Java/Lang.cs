@@ -1,4 +1,4 @@
-// Stand-in for the Java.Lang / Java.IO / Java.Util bindings of Mono.Android: the Java objects the app
+// Stand-in for the Java.Lang / Java.IO bindings of Mono.Android: the Java objects the app
 // creates, wraps or passes (Object, Class, String, File, arrays in FilterResults).
 using System;
 using System.Linq;

@@ -1,3 +1,4 @@
+// Stand-in for the runtime's Java-to-.NET type map (Java.Interop.TypeManager of Mono.Android).
 using System;
 using System.Collections.Generic;
 
