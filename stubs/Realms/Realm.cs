@@ -41,8 +41,8 @@ namespace Realms
 
     public class RealmConfiguration : RealmConfigurationBase
     {
-        public RealmConfiguration(string optionalPath = null)
-            : base(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create), optionalPath ?? "default.realm"))
+        public RealmConfiguration()
+            : base(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create), "default.realm"))
         {
         }
 
@@ -94,7 +94,7 @@ namespace Realms
             }
         }
 
-        public T Add<T>(T obj, bool update = false) where T : RealmObject
+        public T Add<T>(T obj, bool update) where T : RealmObject
         {
             lock (this)
             {
@@ -105,13 +105,9 @@ namespace Realms
                 {
                     list.Add(obj);
                 }
-                else if (update)
-                {
-                    list[index] = obj;
-                }
                 else
                 {
-                    throw new InvalidOperationException($"An object of {typeof(T).Name} with that primary key already exists");
+                    list[index] = obj;
                 }
                 return obj;
             }
