@@ -1,7 +1,7 @@
 // Stand-in for the Azure Mobile Apps client (Microsoft.Azure.Mobile.Client with its SQLite store),
 // which is not served here: the members SyncronizationManager calls. Inserts go to an offline sync
-// table kept in a local file; a push sends each pending insert as POST {url}tables/{Table} and keeps
-// it pending when the server cannot be reached.
+// table that the store defines, kept in a local file; a push sends each pending insert through the
+// client's handlers' SendAsync as POST {url}tables/{Table} and keeps it pending when it fails.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -56,7 +56,7 @@ namespace Microsoft.WindowsAzure.MobileServices
                 Content = new StringContent(item.ToString(Formatting.None), Encoding.UTF8, "application/json")
             };
             request.Headers.Add("ZUMO-API-VERSION", "2.0.0");
-            httpClient.Send(request).EnsureSuccessStatusCode();
+            httpClient.SendAsync(request).GetAwaiter().GetResult().EnsureSuccessStatusCode();
         }
     }
 
@@ -80,6 +80,10 @@ namespace Microsoft.WindowsAzure.MobileServices
 
         public Task<JObject> InsertAsync(JObject instance)
         {
+            if (!context.Store.Tables.Contains(tableName))
+            {
+                return Task.FromException<JObject>(new InvalidOperationException($"Table with name '{tableName}' is not defined."));
+            }
             instance["id"] = instance.Value<string>("id") ?? instance.Value<string>("Id") ?? Guid.NewGuid().ToString();
             instance.Remove("Id");
             context.Store.Enqueue(tableName, instance);
@@ -160,6 +164,13 @@ namespace Microsoft.WindowsAzure.MobileServices.SQLiteStore
         }
 
         internal List<JObject> Pending { get; }
+
+        internal HashSet<string> Tables { get; } = new HashSet<string>();
+
+        public void DefineTable(string tableName, JObject definition)
+        {
+            Tables.Add(tableName);
+        }
 
         internal void Enqueue(string tableName, JObject item)
         {

@@ -143,13 +143,13 @@ namespace SyraVex.Tests
         }
 
         [Fact]
-        public void CoolerCheckRefusesAnotherStoresCodeAndTheRightOneOpensTheOptionAsked()
+        public void CoolerCheckRefusesAnotherStoresOrAShortCodeAndTheRightOneOpensTheOptionAsked()
         {
             var output = phone.Run(Phone.AtStore1011.Concat(new[] { "tap linearlayout_option_inventory", "tap button_scan_qr", "allow",
-                "scan 2022-COOLER", "dialog positive", "tap button_scan_qr", "scan 1011-COOLER" }).ToArray());
+                "scan 2022-COOLER", "dialog positive", "tap button_scan_qr", "scan 10", "dialog positive", "tap button_scan_qr", "scan 1011-COOLER" }).ToArray());
 
             Assert.Contains("permission request: CAMERA", output);
-            Assert.Contains("dialog \"Warning\": \"The QR code does not belong to this store\" [positive \"Ok\"]", output);
+            Assert.Equal(2, output.Split("dialog \"Warning\": \"The QR code does not belong to this store\" [positive \"Ok\"]").Length - 1);
             Assert.StartsWith("== InventoryActivity \"Inventory\"", Phone.Last(output));
         }
 

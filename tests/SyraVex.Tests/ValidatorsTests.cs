@@ -21,6 +21,7 @@ namespace SyraVex.Tests
             Assert.Equal("Ana Diaz", LoginValidators.GetUsernameByToken(token).Trim());
             Assert.Equal("Alreza.App.Analyst", LoginValidators.GetRoleByToken(token).Trim());
             Assert.Equal("", LoginValidators.GetRoleByToken(Token("{\"sub\":\"x\",\"name\":\"Ana\",\"exp\":17}")));
+            Assert.Equal("Ana", LoginValidators.GetUsernameByToken(Token("{\"sub\":\"x\",\"name\":\"Ana\",\"role\":[\"Alreza.App.Analyst\",\"Admin\"]}")).Trim());
         }
 
         [Theory]
@@ -34,11 +35,13 @@ namespace SyraVex.Tests
         }
 
         [Fact]
-        public void ASessionExpiresAfterTwoHours()
+        public void ASessionExpiresAfterTwoHoursAndStockSentOnTheSameDayOfAnotherMonthIsNotSentToday()
         {
             Assert.False(SessionValidators.ValidateSessionExpired(DateTime.Now.AddMinutes(-119).ToString("o")));
             Assert.True(SessionValidators.ValidateSessionExpired(DateTime.Now.AddHours(-2).ToString("o")));
             Assert.False(SessionValidators.ValidateSessionExpired(null));
+            Assert.True(SessionValidators.ValidateDateSendStock(DateTime.Now.ToString("o")));
+            Assert.False(SessionValidators.ValidateDateSendStock(DateTime.Now.AddMonths(-1).ToString("o")));
         }
 
         [Fact]

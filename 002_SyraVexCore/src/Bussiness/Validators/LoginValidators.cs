@@ -26,7 +26,7 @@ namespace SyraVex.Core.Bussiness.Validators
         public static string GetUsernameByToken(string base64EncodedData)
         {
             var info = DecodeToken(base64EncodedData).Split(new [] {','}, StringSplitOptions.RemoveEmptyEntries)
-                .Select(part => part.Split(':')).ToDictionary(split => split[0], split => split[1]);
+                .Select(part => part.Split(':')).Where(split => split.Length > 1).ToDictionary(split => split[0], split => split[1]);
 
             return info.FirstOrDefault(x => x.Key == "\"name\"").Value.Replace('"', ' ');
         }
@@ -34,7 +34,7 @@ namespace SyraVex.Core.Bussiness.Validators
         public static string GetRoleByToken(string base64EncodedData)
         {
             var info = DecodeToken(base64EncodedData).Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries)
-                .Select(part => part.Split(':')).ToDictionary(split => split[0], split => split[1]);
+                .Select(part => part.Split(':')).Where(split => split.Length > 1).ToDictionary(split => split[0], split => split[1]);
 
             var roleToken = info.FirstOrDefault(x => x.Key == "\"role\"");
 

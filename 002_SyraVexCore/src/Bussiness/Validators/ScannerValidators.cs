@@ -6,7 +6,7 @@ namespace SyraVex.Core.Bussiness.Validators
     {
         public static bool IsEqualCode(string actualCode,string storeNumber)
         {
-            return actualCode!=null && storeNumber!=null &&  actualCode.Substring(ValidatorsConstants.initialIndexStoreNumber, ValidatorsConstants.untilIndexStoreNumber).Equals(storeNumber);
+            return actualCode!=null && storeNumber!=null && actualCode.Length >= ValidatorsConstants.untilIndexStoreNumber && actualCode.Substring(ValidatorsConstants.initialIndexStoreNumber, ValidatorsConstants.untilIndexStoreNumber).Equals(storeNumber);
         }
     }
 }

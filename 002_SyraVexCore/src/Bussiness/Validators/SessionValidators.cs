@@ -31,7 +31,7 @@ namespace SyraVex.Core.Bussiness.Validators
 		{
 			if(date != null)
 			{
-				return DateTime.Parse(date).Day.Equals(DateTime.Now.Day);
+				return DateTime.Parse(date).Date.Equals(DateTime.Now.Date);
 			}
 
 			return false;

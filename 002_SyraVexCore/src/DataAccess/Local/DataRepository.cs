@@ -44,7 +44,7 @@ namespace SyraVex.Core.DataAccess.Local
             }
             catch (Exception ex)
             {
-                throw new DataRepositoryException(string.Format(Resources.GeneralStrings.ErrorProcessingTheTransactionHandlerError, nameof(TDataModel)), ex);
+                throw new DataRepositoryException(string.Format(Resources.GeneralStrings.ErrorProcessingTheTransactionHandlerError, typeof(TDataModel).Name), ex);
             }
         }
         public static void SaveList<TDataModel>(IEnumerable<TDataModel> entities) where TDataModel : RealmObject
@@ -64,7 +64,7 @@ namespace SyraVex.Core.DataAccess.Local
             }
             catch (Exception ex)
             {
-                throw new DataRepositoryException(string.Format(Resources.GeneralStrings.ErrorProcessingTheTransactionHandlerError, nameof(TDataModel)), ex);
+                throw new DataRepositoryException(string.Format(Resources.GeneralStrings.ErrorProcessingTheTransactionHandlerError, typeof(TDataModel).Name), ex);
             }
         }
         public static IEnumerable<TDataModel> GetItems<TDataModel>(Expression<Func<TDataModel, bool>> predicate = null)
@@ -96,7 +96,7 @@ namespace SyraVex.Core.DataAccess.Local
             }
             catch (Exception ex)
             {
-                throw new DataRepositoryException(string.Format(Resources.GeneralStrings.ErrorProcessingTheTransactionHandlerError, nameof(TDataModel)), ex);
+                throw new DataRepositoryException(string.Format(Resources.GeneralStrings.ErrorProcessingTheTransactionHandlerError, typeof(TDataModel).Name), ex);
             }
         }
 

@@ -45,6 +45,10 @@ namespace SyraVex.Core.DataAccess
         {
             client = new MobileServiceClient(ConstantsServices.BaseUrl, new AuthorizationHandler(preferencesManager));
             var store = new MobileServiceSQLiteStore(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.Create), localStoreName));
+            foreach (var table in recordTables.Values.Append(picturesTable))
+            {
+                store.DefineTable(table, new JObject { ["id"] = string.Empty });
+            }
             return client.SyncContext.InitializeAsync(store);
         }
 
@@ -109,7 +113,7 @@ namespace SyraVex.Core.DataAccess
                 this.preferencesManager = preferencesManager;
             }
 
-            protected override HttpResponseMessage Send(HttpRequestMessage request, CancellationToken cancellationToken)
+            protected override Task<HttpResponseMessage> SendAsync(HttpRequestMessage request, CancellationToken cancellationToken)
             {
                 var user = preferencesManager.GetUser();
                 if (user != null)
@@ -117,7 +121,7 @@ namespace SyraVex.Core.DataAccess
                     request.Headers.Authorization = new AuthenticationHeaderValue(user.TokenType, user.AccessToken);
                 }
 
-                return base.Send(request, cancellationToken);
+                return base.SendAsync(request, cancellationToken);
             }
         }
     }

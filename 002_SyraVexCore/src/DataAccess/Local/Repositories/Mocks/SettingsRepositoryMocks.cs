@@ -16,7 +16,8 @@ namespace SyraVex.Core.DataAccess.Local.Repositories.Mocks
                 Value = "2000"
             };
 
-            configurationSettingsModels.Add(settings);
+            if (configurationSettingsModels.All(x => x.Key != settings.Key))
+                configurationSettingsModels.Add(settings);
             return configurationSettingsModels;
         }
 
