@@ -159,9 +159,10 @@ namespace SyraVex.Tests
             var before = Pushed("tables/Inventory").Length;
             var output = phone.Run(InventoryAt1011.Concat(Add017Quantity9).Concat(new[] { "tap floatingActionButtonMenu", "tap floatingActionButton_scan_code",
                 "scan 071234500031", "type recyclverview_products 1 edittext_product_quantity 150", "dialog positive",
-                "type recyclverview_products 1 edittext_product_quantity 18" }).Concat(SubmitAll).ToArray());
+                "type recyclverview_products 1 edittext_product_quantity 18", "type recyclverview_products 0 edittext_product_quantity 99999999999", "dialog positive",
+                "type recyclverview_products 0 edittext_product_quantity 9" }).Concat(SubmitAll).ToArray());
 
-            Assert.Contains("dialog \"Warning\": \"The quantity is higher than the maximum allowed\" [positive \"Ok\"]", output);
+            Assert.Equal(2, output.Split("dialog \"Warning\": \"The quantity is higher than the maximum allowed\" [positive \"Ok\"]").Length - 1);
             Assert.Contains("quantity of ( Mixed Bouquet = 14, Rose Bouquets = 11,) is not matching", output);
             Assert.Contains("dialog \"Success\": \"The information was saved\" [positive \"Ok\"]", output);
             Assert.StartsWith("== MainMenuActivity", Phone.Last(output));

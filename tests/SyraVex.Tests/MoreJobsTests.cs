@@ -31,7 +31,7 @@ namespace SyraVex.Tests
             var output = phone.Run(At1011("tap linearlayout_option_audits", Cooler1011, "type recyclerview_audits 0 edittext_quantity_type_number_days_order 5",
                 "type recyclerview_audits 0 edittext_torvovio_quantity_type_number 3", "menu menu_add_product", "dialog positive"));
 
-            Assert.Contains("TextView textview_category_name_audit_purchase_order_line \"Rose Bouquets\"", output);
+            Assert.Contains("TextView textview_sku_type_number_audit_purchase_order_line \"FL1007b\"\n      TextView textview_category_name_audit_purchase_order_line \"Rose Bouquets\"", output);
             Assert.Contains("EditText edittext_torvovio_quantity_type_number \"3\"", output);
             Assert.Contains("dialog \"Success\": \"The information was saved\" [positive \"Ok\"]", Phone.Last(output));
             Assert.Contains(TestEnvironment.Server("tables/Audits"), a => (string)a["BuyerItemCode"] == "FL1001" && (int)a["StoreQuantity"] == 5 && (int)a["TorvovioQuantity"] == 3);

@@ -122,7 +122,7 @@ namespace SyraVex.Tests
             await sync.InitializeAzureMobileServiceAsync();
             var png = Convert.ToBase64String(Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR4nGNgYGD4DwABBAEAcCBlCwAAAABJRU5ErkJggg=="));
 
-            container.Resolve<CategoriesDomain>().AddItemImageRecordToAsync($"{{\"fileName\":\"3033-Redding-Back Wall.jpg\",\"storenumber\":\"3033\",\"base64\":\"{png}\"}}", 2, "");
+            await container.Resolve<CategoriesDomain>().AddItemImageRecordToAsync($"{{\"fileName\":\"3033-Redding-Back Wall.jpg\",\"storenumber\":\"3033\",\"base64\":\"{png}\"}}", 2, "");
             var documents = container.Resolve<DocumentsDomain>();
 
             Assert.Contains(documents.FetchImages(token.TokenType, token.AccessToken, 2, "&storeNumber=3033").Documents, d => d.Name == "3033-Redding-Back Wall.jpg");

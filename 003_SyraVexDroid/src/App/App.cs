@@ -25,6 +25,7 @@ namespace SyraVex.Droid.App
         public override void OnCreate()
         {
             base.OnCreate();
+            app = this;
             InjectDependencies();
             CurrentPlatform.Init();
             CreateNotificationChannel();

@@ -13,6 +13,7 @@ namespace SyraVex.Droid.Services
         {
             Uri number = Uri.Parse(TEL + Uri.Encode(phoneNumber));
             Intent intent = new Intent(Intent.ActionDial, number);
+            intent.AddFlags(ActivityFlags.NewTask);
             Application.Context.StartActivity(intent);
         }
     }

@@ -168,6 +168,10 @@ namespace Android.App
         {
         }
 
+        protected virtual void OnDestroy()
+        {
+        }
+
         protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
         }
@@ -181,6 +185,8 @@ namespace Android.App
         internal void PerformResume() => OnResume();
 
         internal void PerformPause() => OnPause();
+
+        internal void PerformDestroy() => OnDestroy();
 
         internal void PerformActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
     }

@@ -258,6 +258,11 @@ namespace Android.App
             receivers.Add((owner, receiver, action));
         }
 
+        internal static void UnregisterReceiver(BroadcastReceiver receiver)
+        {
+            receivers.RemoveAll(registration => registration.Receiver == receiver);
+        }
+
         internal static bool IsGranted(string permission)
         {
             return normalPermissions.Contains(permission) ? Manifest.Permissions.Contains(permission) : grants.Contains(permission);
@@ -444,6 +449,7 @@ namespace Android.App
                 AddEvent("dialog", dialog.Message);
             }
             activity.Dialogs.Clear();
+            activity.PerformDestroy();
             receivers.RemoveAll(registration => registration.Owner == activity);
             permissionRequests.RemoveAll(request => request.Activity == activity);
         }

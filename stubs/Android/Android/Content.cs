@@ -44,8 +44,17 @@ namespace Android.Content
             return null;
         }
 
+        public void UnregisterReceiver(BroadcastReceiver receiver)
+        {
+            ActivityThread.UnregisterReceiver(receiver);
+        }
+
         public void StartActivity(Intent intent)
         {
+            if (this is not Activity && !intent.Flags.HasFlag(ActivityFlags.NewTask))
+            {
+                throw new InvalidOperationException("Calling startActivity() from outside of an Activity context requires the FLAG_ACTIVITY_NEW_TASK flag");
+            }
             ActivityThread.StartActivity(this as Activity, intent, -1);
         }
 
@@ -64,6 +73,7 @@ namespace Android.Content
     public enum ActivityFlags
     {
         ClearTop = 0x4000000,
+        NewTask = 0x10000000,
         SingleTop = 0x20000000
     }
 

@@ -52,6 +52,8 @@ namespace Android.Graphics
             Png
         }
 
+        public bool IsRecycled { get; private set; }
+
         public int Width => image.Width;
 
         public int Height => image.Height;
@@ -68,6 +70,11 @@ namespace Android.Graphics
             return new Bitmap(source.image.Clone(context => context.Crop(new Rectangle(x, y, width, height)).Resize(scaledWidth, scaledHeight)));
         }
 
+        public Bitmap Copy(Config config, bool isMutable)
+        {
+            return new Bitmap(image.Clone());
+        }
+
         public bool Compress(CompressFormat format, int quality, Stream stream)
         {
             image.SaveAsPng(stream);
@@ -76,7 +83,13 @@ namespace Android.Graphics
 
         public void Recycle()
         {
+            IsRecycled = true;
             image.Dispose();
+        }
+
+        public sealed class Config : Java.Lang.Object
+        {
+            public static Config Argb8888 { get; } = new Config();
         }
     }
 }

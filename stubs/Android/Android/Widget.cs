@@ -167,8 +167,15 @@ namespace Android.Widget
 
         public Drawable Drawable { get; private set; }
 
-        /// <summary>What the view shows (an address, a file, a drawable reference), for the device's screen.</summary>
-        public string Source { get; internal set; }
+        private string source;
+
+        /// <summary>What the view shows (an address, a file, a drawable reference), for the device's screen,
+        /// which draws it: a recycled bitmap can't be drawn.</summary>
+        public string Source
+        {
+            get => (Drawable as BitmapDrawable)?.Bitmap.IsRecycled == true ? throw new InvalidOperationException("Canvas: trying to use a recycled bitmap") : source;
+            internal set => source = value;
+        }
 
         public void SetImageURI(Net.Uri uri)
         {

@@ -1,5 +1,7 @@
-// Stand-in for AndroidX.RecyclerView: a RecyclerView that holds one row per item of its adapter, each a
-// fresh holder created and bound on SetAdapter and again on every Notify*; its children are the rows.
+// Stand-in for AndroidX.RecyclerView: a RecyclerView that holds one row per item of its adapter; on
+// SetAdapter each row is a fresh holder, on every Notify* the holders it has are bound again (recycled)
+// and new ones are made only for added rows; its children are the rows.
+using System;
 using System.Collections.Generic;
 using Android.Content;
 using Android.Runtime;
@@ -28,6 +30,7 @@ namespace AndroidX.RecyclerView.Widget
             this.adapter?.Attached.Remove(this);
             this.adapter = adapter;
             adapter?.Attached.Add(this);
+            holders.Clear();
             Rebind();
         }
 
@@ -48,12 +51,16 @@ namespace AndroidX.RecyclerView.Widget
         {
             CheckThread();
             RemoveAllViews();
-            holders.Clear();
-            for (var position = 0; adapter != null && position < adapter.ItemCount; position++)
+            var count = adapter?.ItemCount ?? 0;
+            holders.RemoveRange(Math.Min(count, holders.Count), Math.Max(0, holders.Count - count));
+            for (var position = 0; position < count; position++)
             {
-                var holder = adapter.OnCreateViewHolder(this, 0);
+                if (position == holders.Count)
+                {
+                    holders.Add(adapter.OnCreateViewHolder(this, 0));
+                }
+                var holder = holders[position];
                 holder.LayoutPosition = position;
-                holders.Add(holder);
                 AddView(holder.ItemView);
                 adapter.OnBindViewHolder(holder, position);
             }

@@ -6,6 +6,7 @@ using SyraVex.Core.Bussiness.Platform;
 using SyraVex.Core.DataAccess;
 using System;
 using System.Collections.Generic;
+using System.Threading.Tasks;
 using SyraVex.Core.DataAccess.Syncronization.Models;
 
 namespace SyraVex.Core.Bussiness.Domain
@@ -56,9 +57,9 @@ namespace SyraVex.Core.Bussiness.Domain
 			syncronizationManager.AddItemRecordToAsync(categoriesSync, SyncronizationConstants.KeyAuditRecord, kindOfMethod,token);
 		}
 
-        public void AddItemImageRecordToAsync(string dataToSync,int kindOfMethod,string token)
+        public Task AddItemImageRecordToAsync(string dataToSync,int kindOfMethod,string token)
         {
-            syncronizationManager.AddItemImageRecordToAsync(dataToSync, kindOfMethod, token);
+            return syncronizationManager.AddItemImageRecordToAsync(dataToSync, kindOfMethod, token);
         }
 	}
 }

@@ -154,12 +154,12 @@ namespace SyraVex.Droid.Activities.DisplayPictures
             bm.Recycle();
             return resizedBitmap;
         }
-        public void UploadBitmapAsync(Bitmap bitmap)
+        public async void UploadBitmapAsync(Bitmap bitmap)
         {
             stream = new MemoryStream();
             Android.Graphics.Drawables.BitmapDrawable drawableResource2 = (Android.Graphics.Drawables.BitmapDrawable)imagePicture.Drawable;
             var bitmap2 = drawableResource2.Bitmap;
-            bitmap2 = getResizedBitmap(bitmap2, 750, 800);
+            bitmap2 = getResizedBitmap(bitmap2.Copy(Bitmap.Config.Argb8888, false), 750, 800);
             bitmap2.Compress(Bitmap.CompressFormat.Png, 100, stream);
 
             byte[] bitScaled = stream.ToArray();
@@ -175,7 +175,15 @@ namespace SyraVex.Droid.Activities.DisplayPictures
 
             string json = JsonConvert.SerializeObject(formContent);
 
-            categoriesDomain.AddItemImageRecordToAsync(json, 2, sharedPreferences.GetFCMToken());
+            try
+            {
+                await categoriesDomain.AddItemImageRecordToAsync(json, 2, sharedPreferences.GetFCMToken());
+            }
+            catch (Exception ex)
+            {
+                ShowErrorMessage("An error occurred: " + ex.Message);
+                return;
+            }
 
             AlertDialog.Builder dlgAlert = new AlertDialog.Builder(this);
             dlgAlert.SetMessage($"Picture submitted successfully");

@@ -126,7 +126,7 @@ namespace SyraVex.Droid.Activities.Invoices
                 stream = new MemoryStream();
                 Android.Graphics.Drawables.BitmapDrawable drawableResource2 = (Android.Graphics.Drawables.BitmapDrawable)imageInvoice.Drawable;
                 var bitmap2 = drawableResource2.Bitmap;
-                bitmap2 = getResizedBitmap(bitmap2, 800, 1100);
+                bitmap2 = getResizedBitmap(bitmap2.Copy(Bitmap.Config.Argb8888, false), 800, 1100);
                 bitmap2.Compress(Bitmap.CompressFormat.Png, 100, stream);
 
                 byte[] bitScaled = stream.ToArray();
@@ -142,7 +142,15 @@ namespace SyraVex.Droid.Activities.Invoices
 
                 string json = JsonConvert.SerializeObject(formContent);
 
-                categoriesDomain.AddItemImageRecordToAsync(json, 1, sharedPreferences.GetFCMToken());
+                try
+                {
+                    await categoriesDomain.AddItemImageRecordToAsync(json, 1, sharedPreferences.GetFCMToken());
+                }
+                catch (Exception ex)
+                {
+                    Toast.MakeText(this, ex.Message, ToastLength.Long).Show();
+                    return;
+                }
 
                 AlertDialog.Builder dlgAlert = new AlertDialog.Builder(this);
                 dlgAlert.SetMessage($"Picture submitted successfully");

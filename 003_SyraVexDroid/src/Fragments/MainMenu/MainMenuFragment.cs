@@ -354,7 +354,7 @@ namespace SyraVex.Droid.Fragments.MainMenu
 
         private void InitToolbar()
         {
-            eventHandlerMainMenuActivity.SetSupportActionBarFragment(toolbar);
+            (eventHandlerMainMenuActivity ?? (IEventHandlerMainMenuActivity)Activity).SetSupportActionBarFragment(toolbar);
 
         }
 

@@ -43,7 +43,7 @@ namespace SyraVex.Droid.Fragments.Messages
             View view = inflater.Inflate(Resource.Layout.fragment_messages, container, false);
             Cheeseknife.Bind(this, view);
             HasOptionsMenu = true;
-            eventHandlerMainMenuActivity.SetSupportActionBarFragment(toolbar);
+            (eventHandlerMainMenuActivity ?? (IEventHandlerMainMenuActivity)Activity).SetSupportActionBarFragment(toolbar);
             GetMessages();
             return view;
         }

@@ -37,7 +37,7 @@ namespace SyraVex.Droid.Fragments.Report
         {
             View view = inflater.Inflate(Resource.Layout.fragment_reports, container, false);
             Cheeseknife.Bind(this, view);
-            eventHandlerMainMenuActivity.SetSupportActionBarFragment(toolbar);
+            (eventHandlerMainMenuActivity ?? (IEventHandlerMainMenuActivity)Activity).SetSupportActionBarFragment(toolbar);
             return view;
         }
 

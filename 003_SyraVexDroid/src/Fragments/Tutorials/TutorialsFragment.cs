@@ -27,7 +27,7 @@ namespace SyraVex.Droid.Fragments.Tutorials
         {
             View view = inflater.Inflate(Resource.Layout.fragment_tutorials, container, false);
             Cheeseknife.Bind(this, view);
-            eventHandlerMainMenuActivity.SetSupportActionBarFragment(toolbar);
+            (eventHandlerMainMenuActivity ?? (IEventHandlerMainMenuActivity)Activity).SetSupportActionBarFragment(toolbar);
             return view;
         }
 

@@ -40,7 +40,8 @@ namespace SyraVex.Droid.ViewHelper.Adapters
             (holder as CatalogViewHolder).BindView(products, holder as CatalogViewHolder, position, eventCatalogHandler);
             var card = holder.ItemView.FindViewById(Resource.Id.card_view);
 
-            card.Click += (u, s) =>
+            card.Click -= (holder as CatalogViewHolder).CardClick;
+            (holder as CatalogViewHolder).CardClick = (u, s) =>
             {
                 var user = GetProductForPosition(position);
                 card.Clickable = false;
@@ -50,6 +51,7 @@ namespace SyraVex.Droid.ViewHelper.Adapters
                 }, 500);
                 CatalogoSelected_Click(user.Upc);
             };
+            card.Click += (holder as CatalogViewHolder).CardClick;
         }
         private ProductModel GetProductForPosition(int position)
         {

@@ -40,7 +40,7 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
             categories = categoriesTemp;
             this.eventHanlderAuditAdapter = eventHanlderAuditAdapter;
 
-            if (!string.IsNullOrEmpty(auditsViewHolder.TextviewSku.Text)) return;
+            if (auditsViewHolder.TextviewSku.Text == categories.ElementAt(position).BuyerItemCode) return;
 
             auditsViewHolder.TextviewSku.Text = string.Empty;
             auditsViewHolder.TextviewCategory.Text = string.Empty;
@@ -48,18 +48,26 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
             auditsViewHolder.TextviewSku.Text = categories.ElementAt(position).BuyerItemCode;
             auditsViewHolder.TextviewCategory.Text = categories.ElementAt(position).CategoryName;
 
-            if (!string.IsNullOrEmpty(categories.First(categories => categories.BuyerItemCode.ToUpperInvariant().Contains(auditsViewHolder.TextviewSku.Text))
+            if (!string.IsNullOrEmpty(categories.First(categories => categories.BuyerItemCode.ToUpperInvariant().Contains(auditsViewHolder.TextviewSku.Text.ToUpperInvariant()))
                 .StoreQuantity))
             {
                 auditsViewHolder.EdittextStoreQuantity.Text = string.Empty + categories
-                    .First(categories => categories.BuyerItemCode.ToUpperInvariant().Contains(auditsViewHolder.TextviewSku.Text)).StoreQuantity;
+                    .First(categories => categories.BuyerItemCode.ToUpperInvariant().Contains(auditsViewHolder.TextviewSku.Text.ToUpperInvariant())).StoreQuantity;
+            }
+            else
+            {
+                auditsViewHolder.EdittextStoreQuantity.Text = string.Empty;
             }
 
-            if (!string.IsNullOrEmpty(categories.First(categories => categories.BuyerItemCode.ToUpperInvariant().Contains(auditsViewHolder.TextviewSku.Text))
+            if (!string.IsNullOrEmpty(categories.First(categories => categories.BuyerItemCode.ToUpperInvariant().Contains(auditsViewHolder.TextviewSku.Text.ToUpperInvariant()))
                 .TorvovioQuantity))
             {
                 auditsViewHolder.EdittextTorvovioQuantity.Text = string.Empty + categories
-                    .First(categories => categories.BuyerItemCode.ToUpperInvariant().Contains(auditsViewHolder.TextviewSku.Text)).TorvovioQuantity;
+                    .First(categories => categories.BuyerItemCode.ToUpperInvariant().Contains(auditsViewHolder.TextviewSku.Text.ToUpperInvariant())).TorvovioQuantity;
+            }
+            else
+            {
+                auditsViewHolder.EdittextTorvovioQuantity.Text = string.Empty;
             }
 
             EdittextStoreQuantity.AfterTextChanged += (sender, args) =>

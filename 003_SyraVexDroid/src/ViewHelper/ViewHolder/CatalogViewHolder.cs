@@ -22,6 +22,8 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
         public TextView TextviewProductName { get; set; }
         public ImageView ImageCatalog { get; set; }
         public TextView TextQuantity { get; set; }
+        public EventHandler CardClick { get; set; }
+        private EventHandler imageClick;
 
         public CatalogViewHolder(View itemView) : base(itemView)
         {
@@ -50,7 +52,9 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
             Picasso.With(global::Android.App.Application.Context)
                 .Load(products.ElementAt(position).Url)
                 .Into(ImageCatalog);
-            ImageCatalog.Click += (u, s) => { CatalogoSelected_Click(products.ElementAt(position).Upc); };
+            ImageCatalog.Click -= imageClick;
+            imageClick = (u, s) => { CatalogoSelected_Click(products.ElementAt(position).Upc); };
+            ImageCatalog.Click += imageClick;
         }
 
         void CatalogoSelected_Click(string upc)

@@ -16,6 +16,7 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
     {
         private IList<ProductModel> products;
         private IEventHanlderProductsAdapter eventHanlderProductsAdapter;
+        private System.EventHandler<AfterTextChangedEventArgs> quantityChanged;
         public CardView LayoutCardview { get; set; }
         public TextView TextviewProductUpc { get; set; }
         public TextView TextviewProductName { get; set; }
@@ -38,6 +39,7 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
         {
             products = tempProductcs;
             this.eventHanlderProductsAdapter = eventHanlderProductsAdapter;
+            productViewHolder.EdittedtProductQuantity.AfterTextChanged -= quantityChanged;
 
             productViewHolder.TextviewProductUpc.Text = string.Empty;
             productViewHolder.TextviewProductName.Text = string.Empty;
@@ -54,10 +56,11 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
             {
                 productViewHolder.EdittedtProductQuantity.Text = string.Empty;
             }
-            productViewHolder.EdittedtProductQuantity.AfterTextChanged += (object sender, AfterTextChangedEventArgs args) =>
+            quantityChanged = (object sender, AfterTextChangedEventArgs args) =>
             {
                 ValidateQuantity(position, productViewHolder);
             };
+            productViewHolder.EdittedtProductQuantity.AfterTextChanged += quantityChanged;
             if (position == products.Count - ValidatorsConstants.initialIndexItemList)
             {
                 productViewHolder.EdittedtProductQuantity.RequestFocus();
@@ -68,7 +71,11 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
         {
             string quantity = inventoryViewHolder.EdittedtProductQuantity.Text;
             if (string.IsNullOrEmpty(quantity)) quantity = ValidatorsConstants.zero.ToString(CultureInfo.InvariantCulture);
-            int q = int.Parse(quantity, CultureInfo.InvariantCulture);
+            if (!int.TryParse(quantity, NumberStyles.Integer, CultureInfo.InvariantCulture, out int q))
+            {
+                eventHanlderProductsAdapter.ShowAlertMax();
+                return;
+            }
 
             inventoryViewHolder.EdittedtProductQuantity.SetBackgroundResource((eventHanlderProductsAdapter.ValidateHypothetical(products[position].Upc, q)) ? Resource.Drawable.border_blue : Resource.Drawable.border_red);
             if (q > InventoryValidators.quantityValue)

@@ -68,6 +68,13 @@ namespace SyraVex.Droid.Views.Activities.Base
             RegisterReceiver(networkStatusBroadcastReceiver, new IntentFilter(ConnectivityManager.ConnectivityAction));
         }
 
+        protected override void OnDestroy()
+        {
+            networkStatusBroadcastReceiver.ConnectionStatusChanged -= OnNetworkStatusChanged;
+            UnregisterReceiver(networkStatusBroadcastReceiver);
+            base.OnDestroy();
+        }
+
         async void OnNetworkStatusChanged(object sender, EventArgs e)
         {
             var networkManager = App.App.GetInstance.GetResolver.Resolve<INetworkManager>();

@@ -267,6 +267,7 @@ namespace SyraVex.Droid.Views.Activities.Login
                     {
                         StartActivity(changeActivityIntent);
                     }
+                    Finish();
                 }
                 else
                 {
