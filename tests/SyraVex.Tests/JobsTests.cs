@@ -59,10 +59,13 @@ namespace SyraVex.Tests
             var server = TestEnvironment.StartServer(data => data["configurationSettings"].First(setting => (string)setting["key"] == "AndroidVersion")["value"] = "2.0");
             try
             {
-                var screen = Phone.Last(new Phone(server.Url).Run(Phone.LoginMerchandiser));
+                var output = new Phone(server.Url).Run(Phone.LoginMerchandiser.Append("dialog negative").ToArray());
+                var warned = output.Substring(0, output.LastIndexOf("== "));
 
-                Assert.StartsWith("== LocationActivity", screen);
-                Assert.EndsWith("dialog closed with its screen: \"You don't seem to have your app updated, go to Play Store and update it!\"\n", screen);
+                Assert.StartsWith("== LoginActivity", Phone.Last(warned));
+                Assert.Contains("dialog: \"You don't seem to have your app updated, go to Play Store and update it!\" [negative \"Ok\"]", Phone.Last(warned));
+                Assert.StartsWith("== LocationActivity", Phone.Last(output));
+                Assert.Contains("left the app: browser https://play.google.com/store/apps/details?id=co.com.kendalfloral.syravex_droid", Phone.Last(output));
             }
             finally
             {
@@ -106,7 +109,7 @@ namespace SyraVex.Tests
         public void LocationPicksTheNearestStoreInTheRadiusAndYesOpensTheMainMenu()
         {
             var output = phone.Run(Phone.LoginMerchandiser.Concat(new[] { "gps 0 0", "tap activity_location_button_yes", "dialog positive",
-                "gps 39.745 -121.829", "tap activity_location_button_yes" }).ToArray());
+                "tap activity_location_button_no", "back", "gps 39.745 -121.829", "tap activity_location_button_yes" }).ToArray());
 
             Assert.Contains(Screens(output), s => s.Contains("place \"Choose a store\"") && s.Contains("dialog \"Warning\": \"Please select a store\" [positive \"Ok\"]"));
             Assert.StartsWith("== MainMenuActivity", Phone.Last(output));

@@ -54,7 +54,7 @@ namespace SyraVex.Tests
 
             Assert.Contains("TextView textview_caution_messageInvoice \"Category Selected: Pallet Display\"", Phone.Last(output));
             Assert.Contains("dialog \"Great\": \"Picture submitted successfully\" [positive \"OK\"]", Phone.Last(output));
-            Assert.Contains(TestEnvironment.Server("api/filedocument?typeFile=2&storeNumber=1011")["data"], d => (string)d["name"] == "1011-Chico Esplanade-Pallet Display.jpg");
+            Assert.Contains(TestEnvironment.Server("api/filedocument?typeFile=2&storeNumber=1011")["data"], d => (string)d["name"] == "1011-Chico Esplanade-Pallet Display.png");
         }
 
         [Fact]

@@ -241,10 +241,13 @@ namespace Android.App
             }
         }
 
+        public event EventHandler DismissEvent;
+
         public void Dismiss()
         {
             IsShowing = false;
             Owner.Dialogs.Remove(this);
+            DismissEvent?.Invoke(this, EventArgs.Empty);
         }
 
         public void SetCanceledOnTouchOutside(bool cancel)

@@ -120,8 +120,10 @@ namespace Android.Locations
         {
         }
 
+        /// <summary>A listener already registered keeps one registration, as its request is replaced.</summary>
         public void RequestLocationUpdates(string provider, long minTime, float minDistance, ILocationListener listener)
         {
+            listeners.Remove(listener);
             listeners.Add(listener);
         }
 

@@ -86,7 +86,7 @@ namespace SyraVex.Droid.Activities.AdminUser
             sharedPreferences.Logout();
             Intent loginActivity = new Intent(this, typeof(Views.Activities.Login.LoginActivity));
             loginActivity.SetFlags(ActivityFlags.ClearTop);
-            loginActivity.SetFlags(ActivityFlags.SingleTop);
+            loginActivity.AddFlags(ActivityFlags.SingleTop);
             StartActivity(loginActivity);
             Finish();
         }

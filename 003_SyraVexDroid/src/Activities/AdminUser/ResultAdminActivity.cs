@@ -98,6 +98,7 @@ namespace SyraVex.Droid.Activities.AdminUser
 
         private void OnReportError(System.Exception obj)
         {
+            Toast.MakeText(this, obj.Message, ToastLength.Long).Show();
         }
 
         private void OnReportSuccess(NewReportModel obj)

@@ -168,7 +168,7 @@ namespace SyraVex.Droid.Activities.DisplayPictures
 
             var formContent = new
             {
-                fileName = sharedPreferences.GetStore().StoreNumber + "-" + sharedPreferences.GetStore().StoreName + "-" + category1 + ".jpg",
+                fileName = sharedPreferences.GetStore().StoreNumber + "-" + sharedPreferences.GetStore().StoreName + "-" + category1 + ".png",
                 storenumber = sharedPreferences.GetStore().StoreNumber,
                 base64 = base64
             };

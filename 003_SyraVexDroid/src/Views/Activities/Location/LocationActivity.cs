@@ -104,7 +104,7 @@ namespace SyraVex.Droid.Views.Activities.Location
                     ValidatorsConstants.minTimeLocationLoad,
                     ValidatorsConstants.minDistanceLocation, this);
             }
-
+            OnLocationChanged(location);
         }
 
         protected override void OnActivityResult(int requestCode, [GeneratedEnum] Android.App.Result resultCode, Intent data)
@@ -139,6 +139,13 @@ namespace SyraVex.Droid.Views.Activities.Location
         {
             locationManager.RemoveUpdates(this);
             base.OnPause();
+        }
+
+        protected override void OnResume()
+        {
+            base.OnResume();
+            locationManager.RequestLocationUpdates(LocationManager.GpsProvider, ValidatorsConstants.minTimeLocationLoad,
+                ValidatorsConstants.minDistanceLocation, this);
         }
 
         void AddTexts()
@@ -269,9 +276,9 @@ namespace SyraVex.Droid.Views.Activities.Location
 
         public void OnLocationChanged(Android.Locations.Location location)
         {
-            progressBar.Visibility = ViewStates.Gone;
             if (storeModel != null)
                 return;
+            progressBar.Visibility = ViewStates.Gone;
             if (location != null)
             {
                 GetStore(location.Latitude, location.Longitude);

@@ -133,7 +133,7 @@ namespace SyraVex.Droid.Views.Activities.Login
 
         void CheckVersion(string currentVersion)
         {
-            if (!IsFinishing)
+            if (!IsFinishing && dialogManually == null)
             {
                 var currentAppVersion = AppInfo.VersionString;
 
@@ -332,6 +332,11 @@ namespace SyraVex.Droid.Views.Activities.Login
 
             if (userModel.Role.Count() > 0 && userModel.Role.Contains("Alreza.App.Analyst"))
             {
+                if (dialogManually != null && dialogManually.IsShowing)
+                {
+                    dialogManually.DismissEvent += (sender, args) => OnParametersSuccess(obj);
+                    return;
+                }
                 using (Intent changeActivityIntent = new Intent(this, typeof(AdminMenuActivity)))
                 {
                     StartActivity(changeActivityIntent);
@@ -366,6 +371,11 @@ namespace SyraVex.Droid.Views.Activities.Login
             HideProgressBar();
             EnableButtonLogin();
             Console.WriteLine(obj);
+            if (dialogManually != null && dialogManually.IsShowing)
+            {
+                dialogManually.DismissEvent += (sender, args) => OnCategoriesSuccess(obj);
+                return;
+            }
             StartActivity(typeof(LocationActivity));
             Finish();
         }
