@@ -42,7 +42,7 @@ namespace SyraVex.Tests
         [Fact]
         public void ParametersAreSavedLocallyAndReadBack()
         {
-            var parameters = container.Resolve<ParametersDomain>().Exposing(token.TokenType, token.AccessToken).Data;
+            var parameters = container.Resolve<ParametersDomain>().Fetch(token.TokenType, token.AccessToken).Data;
             container.Resolve<SettingsDomain>().Save(parameters.Settings);
             container.Resolve<ProductsDomain>().Save(parameters.Products);
             container.Resolve<StoresDomain>().Save(parameters.Stores);

@@ -24,7 +24,7 @@ namespace SyraVex.Droid.ViewModels
 
         protected override ParametersModel LoadInBackground()
         {
-            var parametersDataModel = parametersDomain.Exposing(tokenType, token);
+            var parametersDataModel = parametersDomain.Fetch(tokenType, token);
             settingsDomain.Save(parametersDataModel.Data.Settings);
             productsDomain.Save(parametersDataModel.Data.Products);
             storesDomain.Save(parametersDataModel.Data.Stores);

@@ -57,9 +57,9 @@ namespace SyraVex.Core.Bussiness.Domain
 			syncronizationManager.AddItemRecordToAsync(categoriesSync, SyncronizationConstants.KeyAuditRecord, kindOfMethod,token);
 		}
 
-        public Task AddItemImageRecordToAsync(string dataToSync,int kindOfMethod,string token)
+        public Task AddItemImageRecordToAsync(string dataToSync,int typeFile,string token)
         {
-            return syncronizationManager.AddItemImageRecordToAsync(dataToSync, kindOfMethod, token);
+            return syncronizationManager.AddItemImageRecordToAsync(dataToSync, typeFile, token);
         }
 	}
 }

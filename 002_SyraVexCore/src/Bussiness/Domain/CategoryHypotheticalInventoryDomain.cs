@@ -9,14 +9,14 @@ namespace SyraVex.Core.Bussiness.Domain
 {
     public class CategoryHypotheticalInventoryDomain
     {
-        private readonly ICategoryHypotheticalInventoryRepositoryRemote hypotheticalInventoryRepositoryRemote;
-        private readonly ICategoryHypotheticalRepositoryLocal hypotheticalInventoryRepositoryLocal;
+        private readonly ICategoryHypotheticalInventoryRepositoryRemote categoryHypotheticalInventoryRepositoryRemote;
+        private readonly ICategoryHypotheticalRepositoryLocal categoryHypotheticalRepositoryLocal;
         private readonly INetworkManager networkManager;
 
-        public CategoryHypotheticalInventoryDomain(ICategoryHypotheticalInventoryRepositoryRemote hypotheticalInventoryRepositoryRemote, ICategoryHypotheticalRepositoryLocal hypotheticalInventoryRepositoryLocal, INetworkManager networkManager)
+        public CategoryHypotheticalInventoryDomain(ICategoryHypotheticalInventoryRepositoryRemote categoryHypotheticalInventoryRepositoryRemote, ICategoryHypotheticalRepositoryLocal categoryHypotheticalRepositoryLocal, INetworkManager networkManager)
         {
-            this.hypotheticalInventoryRepositoryRemote = hypotheticalInventoryRepositoryRemote;
-            this.hypotheticalInventoryRepositoryLocal = hypotheticalInventoryRepositoryLocal;
+            this.categoryHypotheticalInventoryRepositoryRemote = categoryHypotheticalInventoryRepositoryRemote;
+            this.categoryHypotheticalRepositoryLocal = categoryHypotheticalRepositoryLocal;
             this.networkManager = networkManager;
         }
 
@@ -24,7 +24,7 @@ namespace SyraVex.Core.Bussiness.Domain
         {
             if (networkManager.CheckNetworkConnection())
             {
-                return hypotheticalInventoryRepositoryRemote.FetchCategoryInventory(tokenType, token, storeNumber);
+                return categoryHypotheticalInventoryRepositoryRemote.FetchCategoryInventory(tokenType, token, storeNumber);
             }
 
             throw new InternetException();
@@ -32,12 +32,12 @@ namespace SyraVex.Core.Bussiness.Domain
 
         public void Save(IEnumerable<CategoryHypotheticalModel> hypotheticalModels)
         {
-            hypotheticalInventoryRepositoryLocal.Save(hypotheticalModels);
+            categoryHypotheticalRepositoryLocal.Save(hypotheticalModels);
         }
 
         public CategoryHypotheticalModel GetHypotheticalByCategory(string category)
         {
-            return hypotheticalInventoryRepositoryLocal.GetHypotheticalByCategory(category);
+            return categoryHypotheticalRepositoryLocal.GetHypotheticalByCategory(category);
         }
 
         public HypCategory ValidateHypotheticalDiference(string category, int quantity)

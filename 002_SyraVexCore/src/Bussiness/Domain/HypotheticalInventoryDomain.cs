@@ -42,11 +42,11 @@ namespace SyraVex.Core.Bussiness.Domain
 
         public bool ValidateHypotheticalDiference(string upc, int quantity)
         {
-            var hypotheticalInanventory = GetHypotheticalByUpc(upc);
+            var hypotheticalInventory = GetHypotheticalByUpc(upc);
 
-            if (hypotheticalInanventory != null)
+            if (hypotheticalInventory != null)
             {
-                if (quantity < hypotheticalInanventory.MinimunQuantity || quantity > hypotheticalInanventory.MaximumQuantity)
+                if (quantity < hypotheticalInventory.MinimunQuantity || quantity > hypotheticalInventory.MaximumQuantity)
                 {
                     return true;
                 }

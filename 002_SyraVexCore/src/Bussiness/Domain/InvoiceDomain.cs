@@ -15,11 +15,11 @@ namespace SyraVex.Core.Bussiness.Domain
             this.networkManager = networkManager;
         }
 
-        public string sendInvoice(string image,string storeId, string token, string tokent)
+        public string sendInvoice(string image,string storeId, string token, string tokenType)
         {
             if (networkManager.CheckNetworkConnection())
             {
-                return invoiceRepository.sendInvoice(tokent, token,image, storeId);
+                return invoiceRepository.sendInvoice(tokenType, token,image, storeId);
             }
 
             throw new InternetException();

@@ -16,7 +16,7 @@ namespace SyraVex.Core.Bussiness.Domain
             this.networkManager = networkManager;
         }
 
-        public ParametersModel Exposing(string tokenType, string token)
+        public ParametersModel Fetch(string tokenType, string token)
         {
             if (networkManager.CheckNetworkConnection())
             {

@@ -15,7 +15,7 @@ namespace SyraVex.Core.Bussiness.Validators
         {
             string message = string.Empty;
 
-            if (string.IsNullOrEmpty(userName) || string.IsNullOrEmpty(password) || check == false)
+            if (string.IsNullOrEmpty(userName) || string.IsNullOrEmpty(password) || !check)
             {
                 message = GeneralStrings.EmptyMessage;
             }

@@ -28,10 +28,10 @@ namespace SyraVex.Core.DataAccess.Remote.Repositories
                 TokenType = tokenType,
                 Token = token
             };
-            string tutorialsEndpoint = "api/filedocument?typeFile=1";
+            string invoiceEndpoint = "api/filedocument?typeFile=1";
             var restConsumer = new JsonRestConsumer<AuthorizationHeader, string>(header);
             var tokenService = $"{header.TokenType} {header.Token}";
-            var response = restConsumer.ConsumeRestService(ConstantsServices.BaseUrl + tutorialsEndpoint, HttpMethod.Post, tokenService);
+            var response = restConsumer.ConsumeRestService(ConstantsServices.BaseUrl + invoiceEndpoint, HttpMethod.Post, tokenService);
             return mapper.Map<string>(response);
         }
     }

@@ -1,3 +1,4 @@
+using SyraVex.Core.Bussiness.Enumerations;
 using SyraVex.Core.Bussiness.Model;
 using SyraVex.Core.Bussiness.Repositories.Local;
 using System;
@@ -51,7 +52,7 @@ namespace SyraVex.Core.DataAccess.Local.Repositories.Mocks
 
         public void UpdateQuantity(UpdateQuantityLocalModel updateQuantityLocalModel)
         {
-            if (updateQuantityLocalModel.AuditsPlaceQuantityAvailable == 0)
+            if (updateQuantityLocalModel.AuditsPlaceQuantityAvailable == AuditsPlaceQuantityAvailable.Store)
                 categoriesModels
                             .Where(x => x.BuyerItemCode == updateQuantityLocalModel.BuyerItemCode)
                             .FirstOrDefault().StoreQuantity = updateQuantityLocalModel.Quantity;

@@ -65,10 +65,10 @@ namespace SyraVex.Core.DataAccess
             await SyncAsync();
         }
 
-        public async Task AddItemImageRecordToAsync(string dataToSync, int kindOfMethod, string token)
+        public async Task AddItemImageRecordToAsync(string dataToSync, int typeFile, string token)
         {
             var item = JObject.Parse(dataToSync);
-            item["typeFile"] = kindOfMethod;
+            item["typeFile"] = typeFile;
             await client.GetSyncTable(picturesTable).InsertAsync(item);
 
             await SyncAsync();

@@ -10,7 +10,7 @@ namespace SyraVex.Core.DataAccess
 
         Task AddItemRecordToAsync(List<SyncronizationModel> records, int recordKey, int kindOfMethod, string token);
 
-        Task AddItemImageRecordToAsync(string dataToSync, int kindOfMethod, string token);
+        Task AddItemImageRecordToAsync(string dataToSync, int typeFile, string token);
 
         Task<bool> ValidateHasRecordsToAsync();
 
