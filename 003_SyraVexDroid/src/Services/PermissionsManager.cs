@@ -30,7 +30,7 @@ namespace SyraVex.Droid.Services
         {
             Context context = Application.Context;
 
-            if ((int)Build.VERSION.SdkInt >= 23 && context != null && permissions != null)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.M && context != null && permissions != null)
             {
                 foreach (string permission in permissions)
                 {

@@ -11,7 +11,7 @@ namespace SyraVex.Droid.ViewModels
         private string tokenType;
         private string token;
 
-        private readonly DocumentsDomain tutorialsDomain = App.App.GetInstance.GetResolver.Resolve<DocumentsDomain>();
+        private readonly DocumentsDomain documentsDomain = App.App.GetInstance.GetResolver.Resolve<DocumentsDomain>();
 
         public void SetParams(string tokenType, string token)
         {
@@ -21,7 +21,7 @@ namespace SyraVex.Droid.ViewModels
 
         protected override DocumentsTutorialModel LoadInBackground()
         {
-            return tutorialsDomain.Fetch(tokenType, token);
+            return documentsDomain.Fetch(tokenType, token);
         }
     }
 }

@@ -12,7 +12,7 @@ namespace SyraVex.Droid.ViewModels
         private string token;
         private string store;
 
-        private readonly NewReportDomain salesReportDomain = App.App.GetInstance.GetResolver.Resolve<NewReportDomain>();
+        private readonly NewReportDomain newReportDomain = App.App.GetInstance.GetResolver.Resolve<NewReportDomain>();
 
         public void SetParams(string tokenType, string token, string store)
         {
@@ -23,7 +23,7 @@ namespace SyraVex.Droid.ViewModels
 
         protected override NewReportModel LoadInBackground()
         {
-            return salesReportDomain.Fetch(tokenType, token, store);
+            return newReportDomain.Fetch(tokenType, token, store);
         }
     }
 }

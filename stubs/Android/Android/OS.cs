@@ -67,6 +67,8 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
+        M = 23,
+        O = 26,
         Tiramisu = 33
     }
 

@@ -75,7 +75,7 @@ namespace SyraVex.Droid.Activities.AdminUser
         [OnClick(Resource.Id.constraintlayout_logout)]
         private void LinearlayoutOptionLogoutOnClick(object sender, EventArgs e)
         {
-            new Widget.DialogsManager.DialogsType.DialogMultiOptions().CreateDialog(this, GeneralStrings.Warning, "Are you sure you want to Logout?", "Logout", GeneralStrings.Cancel, new Action(CloseSession), () => { }).Show();
+            new Widget.DialogsManager.DialogsType.DialogMultiOptions().CreateDialog(this, GeneralStrings.Warning, "Are you sure you want to Logout?", "Logout", GeneralStrings.Cancel, CloseSession, () => { }).Show();
         }
 
         /// <summary>

@@ -118,8 +118,8 @@ namespace SyraVex.Droid.Activities.AdminUser
         [BindView(Resource.Id.recyclerview_fileDocuments1)]
         private readonly RecyclerView recyclerview_fileDocuments1;
 
-        private List<DocumentsModel> categories = new List<DocumentsModel>();
-        private string imageName = "";
+        private List<DocumentsModel> documents = new List<DocumentsModel>();
+        private string documentsJson = "";
 
 
         public ResImageActivity() { }
@@ -132,12 +132,12 @@ namespace SyraVex.Droid.Activities.AdminUser
 
             Cheeseknife.Bind(this);
 
-            imageName = Intent.GetStringExtra("reports");
+            documentsJson = Intent.GetStringExtra("reports");
 
-            categories = JsonConvert.DeserializeObject<List<DocumentsModel>>(imageName);
+            documents = JsonConvert.DeserializeObject<List<DocumentsModel>>(documentsJson);
 
             LinearLayoutManager linearManager = new LinearLayoutManager(this, LinearLayoutManager.Vertical, false);
-            ImagesAdminAdapter imagesAdapter = new ImagesAdminAdapter(categories);
+            ImagesAdminAdapter imagesAdapter = new ImagesAdminAdapter(documents);
             recyclerview_fileDocuments1.SetLayoutManager(linearManager);
             recyclerview_fileDocuments1.SetAdapter(imagesAdapter);
             recyclerview_fileDocuments1.Visibility = ViewStates.Visible;

@@ -153,10 +153,9 @@ namespace SyraVex.Droid.Activities.Catalog
             recyclerViewCatalog.SetItemViewCacheSize(products.Count);
         }
 
-        void IEventCatalogHandler.itemSelected(string product)
+        void IEventCatalogHandler.itemSelected(string upc)
         {
-            var product1 = productsDomain.GetProductByUpc(product.Trim(new char[] { ' ' }));
-            selectedProduct = product1;
+            selectedProduct = productsDomain.GetProductByUpc(upc.Trim(new char[] { ' ' }));
             ShowDialogInsertManually();
         }
 
@@ -193,24 +192,24 @@ namespace SyraVex.Droid.Activities.Catalog
             dialogManually.Show();
         }
 
-        private void AddOrUpdateProductManually(object text)
+        private void AddOrUpdateProductManually(string quantity)
         {
             int indexOfItem;
 
             if (isInventory)
             {
                 indexOfItem = products.IndexOf(products.FirstOrDefault(x => x.Upc == selectedProduct.Upc));
-                selectedProduct.StoreQuantity = (string)text;
+                selectedProduct.StoreQuantity = quantity;
                 inventoryDomain.Save(selectedProduct);
-                products[indexOfItem].StoreQuantity = (string)text;
+                products[indexOfItem].StoreQuantity = quantity;
                 adapter.NotifyItemChanged(indexOfItem);
             }
             else
             {
                 indexOfItem = products.IndexOf(products.FirstOrDefault(x => x.Upc == selectedProduct.Upc));
-                selectedProduct.StoreQuantity = (string)text;
+                selectedProduct.StoreQuantity = quantity;
                 outsDomain.Save(selectedProduct);
-                products[indexOfItem].StoreQuantity = (string)text;
+                products[indexOfItem].StoreQuantity = quantity;
                 adapter.NotifyItemChanged(indexOfItem);
             }
         }

@@ -45,7 +45,7 @@ namespace SyraVex.Droid.Activities.DisplayPictures
         private MemoryStream stream;
         private readonly IPreferencesManager sharedPreferences = App.App.GetInstance.GetResolver.Resolve<IPreferencesManager>();
         private readonly CategoriesDomain categoriesDomain = App.App.GetInstance.GetResolver.Resolve<CategoriesDomain>();
-        private string category1 = "";
+        private string selectedCategory = "";
         protected override void OnCreate(Bundle savedInstanceState)
         {
             try
@@ -59,10 +59,10 @@ namespace SyraVex.Droid.Activities.DisplayPictures
 
                 if (Intent.HasExtra("cat"))
                 {
-                    category1 = Intent.GetStringExtra("cat");
-                    if (category1 != null)
+                    selectedCategory = Intent.GetStringExtra("cat");
+                    if (selectedCategory != null)
                     {
-                        textview_caution_messageInvoice.Text = "Category Selected: " + category1;
+                        textview_caution_messageInvoice.Text = "Category Selected: " + selectedCategory;
                         button_sendinvoice.Text = "Send Picture";
                     }
                     else
@@ -157,10 +157,10 @@ namespace SyraVex.Droid.Activities.DisplayPictures
         public async void UploadBitmapAsync(Bitmap bitmap)
         {
             stream = new MemoryStream();
-            Android.Graphics.Drawables.BitmapDrawable drawableResource2 = (Android.Graphics.Drawables.BitmapDrawable)imagePicture.Drawable;
-            var bitmap2 = drawableResource2.Bitmap;
-            bitmap2 = getResizedBitmap(bitmap2.Copy(Bitmap.Config.Argb8888, false), 750, 800);
-            bitmap2.Compress(Bitmap.CompressFormat.Png, 100, stream);
+            Android.Graphics.Drawables.BitmapDrawable pictureDrawable = (Android.Graphics.Drawables.BitmapDrawable)imagePicture.Drawable;
+            var pictureBitmap = pictureDrawable.Bitmap;
+            pictureBitmap = getResizedBitmap(pictureBitmap.Copy(Bitmap.Config.Argb8888, false), 750, 800);
+            pictureBitmap.Compress(Bitmap.CompressFormat.Png, 100, stream);
 
             byte[] bitScaled = stream.ToArray();
 
@@ -168,7 +168,7 @@ namespace SyraVex.Droid.Activities.DisplayPictures
 
             var formContent = new
             {
-                fileName = sharedPreferences.GetStore().StoreNumber + "-" + sharedPreferences.GetStore().StoreName + "-" + category1 + ".png",
+                fileName = sharedPreferences.GetStore().StoreNumber + "-" + sharedPreferences.GetStore().StoreName + "-" + selectedCategory + ".png",
                 storenumber = sharedPreferences.GetStore().StoreNumber,
                 base64 = base64
             };

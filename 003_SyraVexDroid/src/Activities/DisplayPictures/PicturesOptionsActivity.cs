@@ -57,15 +57,15 @@ namespace SyraVex.Droid.Activities.DisplayPictures
 
         private void InitRecyclerView()
         {
-            var myCatalogAdapter = new OptionsAdapter(options, category);
+            var optionsAdapter = new OptionsAdapter(options, OnCategorySelected);
             recyclerviewOptions.SetLayoutManager(new LinearLayoutManager(this));
-            recyclerviewOptions.SetAdapter(myCatalogAdapter);
+            recyclerviewOptions.SetAdapter(optionsAdapter);
         }
 
-        private void category(string obj)
+        private void OnCategorySelected(string category)
         {
             using Intent intent = new Intent(this, typeof(DisplayPicturesActivity));
-            intent.PutExtra("cat", obj);
+            intent.PutExtra("cat", category);
             StartActivity(intent);
         }
     }

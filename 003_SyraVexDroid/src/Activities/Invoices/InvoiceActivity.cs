@@ -121,13 +121,13 @@ namespace SyraVex.Droid.Activities.Invoices
         [OnClick(Resource.Id.button_sendinvoice)]
         async void OnSendInvoice(object sender, EventArgs e)
         {
-            if (isPhoto == true)
+            if (isPhoto)
             {
                 stream = new MemoryStream();
-                Android.Graphics.Drawables.BitmapDrawable drawableResource2 = (Android.Graphics.Drawables.BitmapDrawable)imageInvoice.Drawable;
-                var bitmap2 = drawableResource2.Bitmap;
-                bitmap2 = getResizedBitmap(bitmap2.Copy(Bitmap.Config.Argb8888, false), 800, 1100);
-                bitmap2.Compress(Bitmap.CompressFormat.Png, 100, stream);
+                Android.Graphics.Drawables.BitmapDrawable invoiceDrawable = (Android.Graphics.Drawables.BitmapDrawable)imageInvoice.Drawable;
+                var invoiceBitmap = invoiceDrawable.Bitmap;
+                invoiceBitmap = getResizedBitmap(invoiceBitmap.Copy(Bitmap.Config.Argb8888, false), 800, 1100);
+                invoiceBitmap.Compress(Bitmap.CompressFormat.Png, 100, stream);
 
                 byte[] bitScaled = stream.ToArray();
 

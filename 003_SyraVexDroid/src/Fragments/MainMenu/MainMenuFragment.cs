@@ -304,7 +304,7 @@ namespace SyraVex.Droid.Fragments.MainMenu
         {
             if (item?.ItemId == Resource.Id.close_session)
             {
-                if (ValidateUserHasDataPendingForSubmit() == false)
+                if (!ValidateUserHasDataPendingForSubmit())
                 {
                     CloseSession();
                 }

@@ -13,10 +13,10 @@ namespace SyraVex.Droid.ViewHelper.Adapters
         protected readonly IList<CategoryModel> categories;
         private readonly IEventHanlderAuditAdapter eventHanlderAuditAdapter;
 
-        public AuditsAdapter(ref IList<CategoryModel> categporyModels, IEventHanlderAuditAdapter eventHanlderAuditAdapter)
+        public AuditsAdapter(ref IList<CategoryModel> categoryModels, IEventHanlderAuditAdapter eventHanlderAuditAdapter)
         {
             this.eventHanlderAuditAdapter = eventHanlderAuditAdapter;
-            categories = categporyModels.ToList();
+            categories = categoryModels.ToList();
         }
 
         public override RecyclerView.ViewHolder OnCreateViewHolder(ViewGroup parent, int viewType)

@@ -43,13 +43,13 @@ namespace SyraVex.Droid.ViewHelper.Adapters
             card.Click -= (holder as CatalogViewHolder).CardClick;
             (holder as CatalogViewHolder).CardClick = (u, s) =>
             {
-                var user = GetProductForPosition(position);
+                var product = GetProductForPosition(position);
                 card.Clickable = false;
                 new Handler(Looper.MainLooper).PostDelayed(() =>
                 {
                     card.Clickable = true;
                 }, 500);
-                CatalogoSelected_Click(user.Upc);
+                CatalogoSelected_Click(product.Upc);
             };
             card.Click += (holder as CatalogViewHolder).CardClick;
         }

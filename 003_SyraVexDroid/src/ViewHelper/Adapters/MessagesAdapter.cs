@@ -33,9 +33,9 @@ namespace SyraVex.Droid.ViewHelper.Adapters
             }
         }
 
-        public void SetMessages(List<MessageModel> messagesToFilter)
+        public void SetMessages(List<MessageModel> filteredMessages)
         {
-            messageModels = messagesToFilter;
+            messageModels = filteredMessages;
         }
 
         public Filter Filter
@@ -87,7 +87,7 @@ namespace SyraVex.Droid.ViewHelper.Adapters
                         message.Title.ToLowerInvariant().Contains(query)
                         || message.Body.ToLowerInvariant().Contains(query)));
 
-                    results.Values = Java.Lang.Object.FromArray<Java.Lang.Object>(filteredList.Select(store => ObjectExtensions.ToJavaObject(store)).ToArray());
+                    results.Values = Java.Lang.Object.FromArray<Java.Lang.Object>(filteredList.Select(message => ObjectExtensions.ToJavaObject(message)).ToArray());
                     results.Count = filteredList.Count;
                 }
                 else

@@ -37,9 +37,9 @@ namespace SyraVex.Droid.ViewHelper.Adapters
             return new SearchStoreHolder(itemView, GetCategory);
         }
 
-        private void GetCategory(int obj)
+        private void GetCategory(int position)
         {
-            categorySelected(options.ElementAt(obj));
+            categorySelected(options.ElementAt(position));
         }
     }
 }

@@ -35,7 +35,7 @@ namespace SyraVex.Droid.ViewHelper.Adapters
 
         public override void OnBindViewHolder(RecyclerView.ViewHolder holder, int position)
         {
-            ((holder as ProductViewHolder)).BindView(holder as ProductViewHolder,products, position, eventHanlderProductsAdapter);
+            (holder as ProductViewHolder).BindView(holder as ProductViewHolder,products, position, eventHanlderProductsAdapter);
         }
     }
 }

@@ -28,14 +28,14 @@ namespace SyraVex.Droid.ViewHelper.Adapters
 
         public override int ItemCount => stores.Count;
 
-        public void SetStores(List<StoreModel> storesToFilter)
+        public void SetStores(List<StoreModel> filteredStores)
         {
-            this.stores = new Collection<StoreModel>(storesToFilter);
+            this.stores = new Collection<StoreModel>(filteredStores);
         }
 
-        private void GetStore(int Position)
+        private void GetStore(int position)
         {
-            storeSelected(stores.ElementAt(Position));
+            storeSelected(stores.ElementAt(position));
         }
 
         public Filter Filter

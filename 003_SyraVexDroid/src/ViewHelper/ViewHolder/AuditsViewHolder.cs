@@ -48,22 +48,22 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
             auditsViewHolder.TextviewSku.Text = categories.ElementAt(position).BuyerItemCode;
             auditsViewHolder.TextviewCategory.Text = categories.ElementAt(position).CategoryName;
 
-            if (!string.IsNullOrEmpty(categories.First(categories => categories.BuyerItemCode.ToUpperInvariant().Contains(auditsViewHolder.TextviewSku.Text.ToUpperInvariant()))
+            if (!string.IsNullOrEmpty(categories.First(category => category.BuyerItemCode.ToUpperInvariant().Contains(auditsViewHolder.TextviewSku.Text.ToUpperInvariant()))
                 .StoreQuantity))
             {
                 auditsViewHolder.EdittextStoreQuantity.Text = string.Empty + categories
-                    .First(categories => categories.BuyerItemCode.ToUpperInvariant().Contains(auditsViewHolder.TextviewSku.Text.ToUpperInvariant())).StoreQuantity;
+                    .First(category => category.BuyerItemCode.ToUpperInvariant().Contains(auditsViewHolder.TextviewSku.Text.ToUpperInvariant())).StoreQuantity;
             }
             else
             {
                 auditsViewHolder.EdittextStoreQuantity.Text = string.Empty;
             }
 
-            if (!string.IsNullOrEmpty(categories.First(categories => categories.BuyerItemCode.ToUpperInvariant().Contains(auditsViewHolder.TextviewSku.Text.ToUpperInvariant()))
+            if (!string.IsNullOrEmpty(categories.First(category => category.BuyerItemCode.ToUpperInvariant().Contains(auditsViewHolder.TextviewSku.Text.ToUpperInvariant()))
                 .TorvovioQuantity))
             {
                 auditsViewHolder.EdittextTorvovioQuantity.Text = string.Empty + categories
-                    .First(categories => categories.BuyerItemCode.ToUpperInvariant().Contains(auditsViewHolder.TextviewSku.Text.ToUpperInvariant())).TorvovioQuantity;
+                    .First(category => category.BuyerItemCode.ToUpperInvariant().Contains(auditsViewHolder.TextviewSku.Text.ToUpperInvariant())).TorvovioQuantity;
             }
             else
             {
@@ -113,13 +113,13 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
 
         private void UpdateStoreQuantity(string buyerItemCode, string text)
         {
-            categories.First(categories => categories.BuyerItemCode.ToUpperInvariant().Contains(buyerItemCode.ToUpperInvariant())).StoreQuantity = text;
+            categories.First(category => category.BuyerItemCode.ToUpperInvariant().Contains(buyerItemCode.ToUpperInvariant())).StoreQuantity = text;
             eventHanlderAuditAdapter.UpdateStoreQuantityAudits(buyerItemCode, text);
         }
 
         private void UpdateTorvovioQuantity(string buyerItemCode, string text)
         {
-            categories.First(categories => categories.BuyerItemCode.ToUpperInvariant().Contains(buyerItemCode.ToUpperInvariant())).TorvovioQuantity = text;
+            categories.First(category => category.BuyerItemCode.ToUpperInvariant().Contains(buyerItemCode.ToUpperInvariant())).TorvovioQuantity = text;
             eventHanlderAuditAdapter.UpdateTorvovioQuantityAudits(buyerItemCode, text);
         }
 

@@ -13,7 +13,7 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
 
         public ImageView Image { get; set; }
         public TextView Title { get; set; }
-        public TextView Date111 { get; set; }  
+        public TextView Date { get; set; }  
 
         public ImagesAdminViewHolder(View itemView) : base(itemView)
         {
@@ -21,7 +21,7 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
             {
                 Image = itemView.FindViewById<ImageViews.Photo.PhotoView>(Resource.Id.itemsImagenes);
                 Title = itemView.FindViewById<TextView>(Resource.Id.textview_upload_title);
-                Date111 = itemView.FindViewById<TextView>(Resource.Id.textDate);
+                Date = itemView.FindViewById<TextView>(Resource.Id.textDate);
             }
         }
 
@@ -35,7 +35,7 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
 
                     DateTime dateTime = DateTime.Parse(tutorialsModel[position].DateCreated);
                     string FormattedDate = dateTime.ToString("MM-dd-yyyy HH:mm");
-                    tutorialsViewHolder.Date111.Text = FormattedDate;
+                    tutorialsViewHolder.Date.Text = FormattedDate;
                     Picasso.With(global::Android.App.Application.Context)
                         .Load(tutorialsModel[position].Url)
                         .Into(Image);
@@ -48,7 +48,7 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
 
                     DateTime dateTime = DateTime.Parse(tutorialsModel[position].DateCreated);
                     string FormattedDate = dateTime.ToString("MM-dd-yyyy HH:mm");
-                    tutorialsViewHolder.Date111.Text = FormattedDate;
+                    tutorialsViewHolder.Date.Text = FormattedDate;
                     Picasso.With(global::Android.App.Application.Context)
                     .Load(tutorialsModel[position].Url)
                     .Into(Image);

@@ -20,7 +20,7 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
         public CardView LayoutCardview { get; set; }
         public TextView TextviewProductUpc { get; set; }
         public TextView TextviewProductName { get; set; }
-        public EditText EdittedtProductQuantity { get; set; }
+        public EditText EdittextProductQuantity { get; set; }
         public Space SpaceLastItem { get; set; }
 
 
@@ -31,15 +31,15 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
                 LayoutCardview = itemView.FindViewById<CardView>(Resource.Id.cardview_product);
                 TextviewProductUpc = itemView.FindViewById<TextView>(Resource.Id.textview_product_upc);
                 TextviewProductName = itemView.FindViewById<TextView>(Resource.Id.textview_product_name);
-                EdittedtProductQuantity = itemView.FindViewById<EditText>(Resource.Id.edittext_product_quantity);
+                EdittextProductQuantity = itemView.FindViewById<EditText>(Resource.Id.edittext_product_quantity);
                 SpaceLastItem = itemView.FindViewById<Space>(Resource.Id.space_last_item);
             }
         }
-        public void BindView(ProductViewHolder productViewHolder, IList<ProductModel> tempProductcs, int position, IEventHanlderProductsAdapter eventHanlderProductsAdapter)
+        public void BindView(ProductViewHolder productViewHolder, IList<ProductModel> productsTemp, int position, IEventHanlderProductsAdapter eventHanlderProductsAdapter)
         {
-            products = tempProductcs;
+            products = productsTemp;
             this.eventHanlderProductsAdapter = eventHanlderProductsAdapter;
-            productViewHolder.EdittedtProductQuantity.AfterTextChanged -= quantityChanged;
+            productViewHolder.EdittextProductQuantity.AfterTextChanged -= quantityChanged;
 
             productViewHolder.TextviewProductUpc.Text = string.Empty;
             productViewHolder.TextviewProductName.Text = string.Empty;
@@ -49,27 +49,27 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
             if (eventHanlderProductsAdapter != null && !string.IsNullOrEmpty(products[position].StoreQuantity)
                 && products[position].Upc.Equals(productViewHolder.TextviewProductUpc.Text))
             {
-                productViewHolder.EdittedtProductQuantity.Text = string.Empty + products[position].StoreQuantity;
-                productViewHolder.EdittedtProductQuantity.SetBackgroundResource((eventHanlderProductsAdapter.ValidateHypothetical(products[position].Upc, int.Parse(products[position].StoreQuantity, CultureInfo.InvariantCulture))) ? Resource.Drawable.border_blue : Resource.Drawable.border_red);
+                productViewHolder.EdittextProductQuantity.Text = string.Empty + products[position].StoreQuantity;
+                productViewHolder.EdittextProductQuantity.SetBackgroundResource((eventHanlderProductsAdapter.ValidateHypothetical(products[position].Upc, int.Parse(products[position].StoreQuantity, CultureInfo.InvariantCulture))) ? Resource.Drawable.border_blue : Resource.Drawable.border_red);
             }
             else
             {
-                productViewHolder.EdittedtProductQuantity.Text = string.Empty;
+                productViewHolder.EdittextProductQuantity.Text = string.Empty;
             }
             quantityChanged = (object sender, AfterTextChangedEventArgs args) =>
             {
                 ValidateQuantity(position, productViewHolder);
             };
-            productViewHolder.EdittedtProductQuantity.AfterTextChanged += quantityChanged;
+            productViewHolder.EdittextProductQuantity.AfterTextChanged += quantityChanged;
             if (position == products.Count - ValidatorsConstants.initialIndexItemList)
             {
-                productViewHolder.EdittedtProductQuantity.RequestFocus();
+                productViewHolder.EdittextProductQuantity.RequestFocus();
             }
         }
 
         private void ValidateQuantity(int position, ProductViewHolder inventoryViewHolder)
         {
-            string quantity = inventoryViewHolder.EdittedtProductQuantity.Text;
+            string quantity = inventoryViewHolder.EdittextProductQuantity.Text;
             if (string.IsNullOrEmpty(quantity)) quantity = ValidatorsConstants.zero.ToString(CultureInfo.InvariantCulture);
             if (!int.TryParse(quantity, NumberStyles.Integer, CultureInfo.InvariantCulture, out int q))
             {
@@ -77,7 +77,7 @@ namespace SyraVex.Droid.ViewHelper.ViewHolder
                 return;
             }
 
-            inventoryViewHolder.EdittedtProductQuantity.SetBackgroundResource((eventHanlderProductsAdapter.ValidateHypothetical(products[position].Upc, q)) ? Resource.Drawable.border_blue : Resource.Drawable.border_red);
+            inventoryViewHolder.EdittextProductQuantity.SetBackgroundResource((eventHanlderProductsAdapter.ValidateHypothetical(products[position].Upc, q)) ? Resource.Drawable.border_blue : Resource.Drawable.border_red);
             if (q > InventoryValidators.quantityValue)
             {
                 eventHanlderProductsAdapter.ShowAlertMax();

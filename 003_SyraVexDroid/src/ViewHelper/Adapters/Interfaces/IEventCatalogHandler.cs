@@ -2,6 +2,6 @@ namespace SyraVex.Droid.ViewHelper.Adapters.Interfaces
 {
     public interface IEventCatalogHandler
     {
-        void itemSelected(string product);
+        void itemSelected(string upc);
     }
 }
