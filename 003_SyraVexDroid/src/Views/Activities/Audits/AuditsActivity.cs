@@ -125,9 +125,9 @@ namespace SyraVex.Droid.Views.Activities.Audits
 
         public void ShowAlertMax()
         {
-            var dialogWithOneOption = new SimpleDialog();
+            var simpleDialog = new SimpleDialog();
 
-            dialogWithOneOption.CreateDialog(this,
+            simpleDialog.CreateDialog(this,
                 GeneralStrings.Warning, AuditsStrings.MaxQuantityMessage, GeneralStrings.Ok).Show();
         }
 
@@ -171,19 +171,19 @@ namespace SyraVex.Droid.Views.Activities.Audits
 
         public void GetAudits()
         {
-            List<CategoryModel> temp = categoriesDomain.Get().ToList();
-            int categoryCount = temp.Count;
+            List<CategoryModel> categories = categoriesDomain.Get().ToList();
+            int categoryCount = categories.Count;
 
-            List<CategoryModel> temp2 = auditsDomain.Get().ToList();
-            int auditssCount = temp2.Count;
-            products = auditssCount != categoryCount ? temp : temp2;
+            List<CategoryModel> audits = auditsDomain.Get().ToList();
+            int auditsCount = audits.Count;
+            products = auditsCount != categoryCount ? categories : audits;
                 
             foreach (var product in products)
             {
                 SaveAudits(product);
             }
 
-            if (auditssCount > 0)
+            if (auditsCount > 0)
                 kindOfMethod = (int)KindOfMethodRecord.MachineAssistedSearchExactTerm;
         }
 

@@ -52,8 +52,8 @@ namespace SyraVex.Droid.Views.Activities.BarcodeScanner
 
         protected void CreateAlertFinishRecord(string message)
         {
-            var simpleDialog = new DialogWithOneOption();
-            simpleDialog.CreateDialog(this,
+            var dialogWithOneOption = new DialogWithOneOption();
+            dialogWithOneOption.CreateDialog(this,
                 GeneralStrings.Warning, message, GeneralStrings.submit, FinishRecord).Show();
         }
 
@@ -233,8 +233,8 @@ namespace SyraVex.Droid.Views.Activities.BarcodeScanner
 
             var commonMessage = message + elements + messagePost;
 
-            var dialogWithOneOption1 = new DialogWithOneOption();
-            dialogWithOneOption1.CreateDialog(this,
+            var mismatchDialog = new DialogWithOneOption();
+            mismatchDialog.CreateDialog(this,
             "Warning ",commonMessage, GeneralStrings.submit, SaveData).Show();
 
         }

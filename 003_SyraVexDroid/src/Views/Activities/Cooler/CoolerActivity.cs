@@ -82,7 +82,7 @@ namespace SyraVex.Droid.Views.Activities.Cooler
         }
 
         [OnClick(Resource.Id.button_scan_qr)]
-        void ButtonLoginActionOnClick(object sender, EventArgs e)
+        void ButtonScanQrOnClick(object sender, EventArgs e)
         {
             CheckCameraPermissions();
         }

@@ -249,8 +249,8 @@ namespace SyraVex.Droid.Views.Activities.Inventory
             textInputLayoutUpc.Hint = OutsStrings.HeadUpc;
             textInputEditTextUpc = view.FindViewById<TextInputEditText>(Resource.Id.textinputedittext_upc);
             textInputEditTextUpc.AddTextChangedListener(this);
-            TextInputLayout brandTextInputLayout = view.FindViewById<TextInputLayout>(Resource.Id.textinputlayout_quantity);
-            brandTextInputLayout.Hint = OutsStrings.HeadQuantity;
+            TextInputLayout textInputLayoutQuantity = view.FindViewById<TextInputLayout>(Resource.Id.textinputlayout_quantity);
+            textInputLayoutQuantity.Hint = OutsStrings.HeadQuantity;
             textInputEditTextQuantity = view.FindViewById<TextInputEditText>(Resource.Id.textinputedittext_quantity);
             dialogBuilder.SetNegativeButton(GeneralStrings.Cancel, (senderAlert, args) =>
             {
@@ -283,16 +283,14 @@ namespace SyraVex.Droid.Views.Activities.Inventory
                 DelayBetweenContinuousScans = 1000
             };
 
-            var customOverlayBarCode = await App.App.GetInstance.GetResolver.Resolve<IMobileBarcodeScannerManager>()
+            var scanResult = await App.App.GetInstance.GetResolver.Resolve<IMobileBarcodeScannerManager>()
                                     .InitScannerAsync(CoolerStrings.ScannerTopText,
                                      CoolerStrings.ScannerBottomText,
                                     scanningOptions);
 
-            ZXing.Result nonNullResult;
-            if (customOverlayBarCode is ZXing.Result nullResult)
+            if (scanResult is ZXing.Result result)
             {
-                nonNullResult = nullResult;
-                AddOrUpdateProductScan(nonNullResult);
+                AddOrUpdateProductScan(result);
                 return;
             }
 
@@ -324,7 +322,7 @@ namespace SyraVex.Droid.Views.Activities.Inventory
         /// </summary>
         private void SmothScrollToLastItemAdded()
         {
-            RecyclerView.ViewHolder lastValidViewHolder = recyclverViewProducts.FindViewHolderForAdapterPosition(adapter.ItemCount - 2);
+            RecyclerView.ViewHolder lastValidViewHolder = recyclverViewProducts.FindViewHolderForAdapterPosition(adapter.ItemCount - ValidatorsConstants.restAdapterPositionLastItem);
             if (lastValidViewHolder != null && lastValidViewHolder.ItemView != null)
             {
                 Space itemSpace = lastValidViewHolder.ItemView.FindViewById<Space>(Resource.Id.space_last_item);
@@ -352,7 +350,7 @@ namespace SyraVex.Droid.Views.Activities.Inventory
         /// </summary>
         private void ValidateBackgroundOrRecycler()
         {
-            if (ValidateProductsIsEmtpy() == false)
+            if (!ValidateProductsIsEmtpy())
             {
                 ReplaceBackgroundToRecycler();
             }

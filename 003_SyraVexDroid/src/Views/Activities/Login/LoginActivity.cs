@@ -98,7 +98,7 @@ namespace SyraVex.Droid.Views.Activities.Login
         string password;
         string phoneNumber;
         
-        Dialog dialogManually;
+        Dialog updateVersionDialog;
 
         #endregion
 
@@ -121,9 +121,9 @@ namespace SyraVex.Droid.Views.Activities.Login
 
         void CheckVersion()
         {
-            var actual = settingsDomain.GetSettingsByKey(ParametersSettingsConstants.AppVersionA);
+            var publishedVersion = settingsDomain.GetSettingsByKey(ParametersSettingsConstants.AppVersionA);
 
-            CheckVersion(actual);
+            CheckVersion(publishedVersion);
         }
 
         void SetVersionLabel()
@@ -131,13 +131,13 @@ namespace SyraVex.Droid.Views.Activities.Login
             TextViewAppVersion.SetText("Version: " + AppInfo.VersionString + " Build: " + AppInfo.BuildString, null);
         }
 
-        void CheckVersion(string currentVersion)
+        void CheckVersion(string publishedVersion)
         {
-            if (!IsFinishing && dialogManually == null)
+            if (!IsFinishing && updateVersionDialog == null)
             {
                 var currentAppVersion = AppInfo.VersionString;
 
-                if (currentAppVersion != currentVersion)
+                if (currentAppVersion != publishedVersion)
                 {
                     var warningDialogBuilder = new AlertDialog.Builder(this);
                     warningDialogBuilder.SetMessage("You don't seem to have your app updated, go to Play Store and update it!");
@@ -148,12 +148,12 @@ namespace SyraVex.Droid.Views.Activities.Login
                             await Browser.OpenAsync(playStoreLink, BrowserLaunchMode.External);
                         });
 
-                    dialogManually = warningDialogBuilder.Create();
+                    updateVersionDialog = warningDialogBuilder.Create();
                     warningDialogBuilder.Dispose();
-                    dialogManually.SetCanceledOnTouchOutside(false);
+                    updateVersionDialog.SetCanceledOnTouchOutside(false);
 
                     if (!IsFinishing)
-                        dialogManually.Show();
+                        updateVersionDialog.Show();
                 }
             }
         }
@@ -285,7 +285,7 @@ namespace SyraVex.Droid.Views.Activities.Login
             var viewModelManager = new ViewModelManager();
             loginViewModel = ViewModelProviders.Of(this).Get(Class.FromType(typeof(LoginViewModel))) as LoginViewModel;
             viewModelManager.AddViewModel<TokenModel>(loginViewModel, OnLoginSuccess, OnLoginError);
-            parametersViewModel = ViewModelProviders.Of(this).Get((Class.FromType(typeof(ParametersViewModel)))) as ParametersViewModel;
+            parametersViewModel = ViewModelProviders.Of(this).Get(Class.FromType(typeof(ParametersViewModel))) as ParametersViewModel;
             viewModelManager.AddViewModel<ParametersModel>(parametersViewModel, OnParametersSuccess, OnParametersError);
             categoriesViewModel = ViewModelProviders.Of(this).Get(Class.FromType(typeof(CategoriesViewModel))) as CategoriesViewModel;
             viewModelManager.AddViewModel<DataCategoryModel>(categoriesViewModel, OnCategoriesSuccess, OnCategoriesError);
@@ -332,9 +332,9 @@ namespace SyraVex.Droid.Views.Activities.Login
 
             if (userModel.Role.Count() > 0 && userModel.Role.Contains("Alreza.App.Analyst"))
             {
-                if (dialogManually != null && dialogManually.IsShowing)
+                if (updateVersionDialog != null && updateVersionDialog.IsShowing)
                 {
-                    dialogManually.DismissEvent += (sender, args) => OnParametersSuccess(obj);
+                    updateVersionDialog.DismissEvent += (sender, args) => OnParametersSuccess(obj);
                     return;
                 }
                 using (Intent changeActivityIntent = new Intent(this, typeof(AdminMenuActivity)))
@@ -371,9 +371,9 @@ namespace SyraVex.Droid.Views.Activities.Login
             HideProgressBar();
             EnableButtonLogin();
             Console.WriteLine(obj);
-            if (dialogManually != null && dialogManually.IsShowing)
+            if (updateVersionDialog != null && updateVersionDialog.IsShowing)
             {
-                dialogManually.DismissEvent += (sender, args) => OnCategoriesSuccess(obj);
+                updateVersionDialog.DismissEvent += (sender, args) => OnCategoriesSuccess(obj);
                 return;
             }
             StartActivity(typeof(LocationActivity));
@@ -388,7 +388,7 @@ namespace SyraVex.Droid.Views.Activities.Login
         }
         public void OnShow(IDialogInterface dialog)
         {
-            ((AlertDialog)dialogManually).GetButton((int)DialogButtonType.Positive).Enabled = false;
+            ((AlertDialog)updateVersionDialog).GetButton((int)DialogButtonType.Positive).Enabled = false;
         }
 
     }

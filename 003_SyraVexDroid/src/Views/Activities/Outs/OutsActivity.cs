@@ -191,8 +191,7 @@ namespace SyraVex.Droid.Views.Activities.Outs
 
         private void FloatingActionButtonScanCode_Click(object sender, EventArgs e)
         {
-            Task initScannerResult = InitScannerAsync();
-            if (initScannerResult != null)
+            if (InitScannerAsync() != null)
             {
                 HideFloatingActionMenuButton();
             }
@@ -251,7 +250,7 @@ namespace SyraVex.Droid.Views.Activities.Outs
                     AddOrUpdateProductManually(textInputEditTextUpc.Text, textInputEditTextQuantity.Text);
                 });
 
-                dialogManually = alertDialogBuilder.Create(); ;
+                dialogManually = alertDialogBuilder.Create();
             }
             dialogManually.SetOnShowListener(this);
             dialogManually.Show();

@@ -27,7 +27,7 @@ namespace SyraVex.Droid.Views.Activities.Splash
             ConfigureAnimation();
             App.App.GetInstance.SetCurrentContext(this);
             InitializeCrashlyticsService();
-            InitializeAzurMobileClient();
+            InitializeAzureMobileClient();
         }
 
         private void ConfigureAnimation()
@@ -73,7 +73,7 @@ namespace SyraVex.Droid.Views.Activities.Splash
             App.App.GetInstance.GetResolver.Resolve<ICrashAnalitycs>().InitialiceService();
         }
 
-        private static void InitializeAzurMobileClient()
+        private static void InitializeAzureMobileClient()
         {
             App.App.GetInstance.GetResolver.Resolve<ISyncronizationManager>().InitializeAzureMobileServiceAsync();
         }
