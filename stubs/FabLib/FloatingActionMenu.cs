@@ -1,11 +1,11 @@
-// Stand-in for the floating-action-button widgets of the FAB library binding (com.github.soldania.fab):
+// Stand-in for the floating-action-button widgets of the FAB library binding (com.github.clans.fab):
 // a menu that starts closed with its buttons hidden and opens or closes when clicked, and its buttons.
 // 001's TypeMap maps the Java names to these classes.
 using Android.Content;
 using Android.Views;
 using Android.Widget;
 
-namespace Soldania.FabLib
+namespace Clans.FabLib
 {
     public class FloatingActionButton : ImageView
     {

@@ -30,7 +30,7 @@ namespace Java.Interop
             return null;
         }
 
-        /// <summary>The .NET type registered for a Java class name such as com/github/soldania/fab/FloatingActionButton, or null.</summary>
+        /// <summary>The .NET type registered for a Java class name such as com/github/clans/fab/FloatingActionButton, or null.</summary>
         public static Type GetJavaToManagedType(string javaType)
         {
             var separator = javaType.LastIndexOf('/');

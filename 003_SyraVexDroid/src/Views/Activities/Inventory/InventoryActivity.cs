@@ -16,7 +16,7 @@ using SyraVex.Core.Resources;
 using SyraVex.Droid.ViewHelper.Adapters;
 using SyraVex.Droid.ViewHelper.Adapters.Interfaces;
 using SyraVex.Droid.Views.Activities.BarcodeScanner;
-using Soldania.FabLib;
+using Clans.FabLib;
 using SyraVex.Droid.Widget;
 using Android.Graphics.Drawables;
 using System.Reactive;
@@ -71,16 +71,16 @@ namespace SyraVex.Droid.Views.Activities.Inventory
         private RecyclerView recyclverViewProducts;
 
         [BindView(Resource.Id.floatingActionButton_catalog)]
-        private Soldania.FabLib.FloatingActionButton floatingActionButtonCatalog;
+        private Clans.FabLib.FloatingActionButton floatingActionButtonCatalog;
 
         [BindView(Resource.Id.floatingActionButton_manually)]
-        private Soldania.FabLib.FloatingActionButton floatingActionButtonManually;
+        private Clans.FabLib.FloatingActionButton floatingActionButtonManually;
 
         [BindView(Resource.Id.floatingActionButton_scan_code)]
-        private Soldania.FabLib.FloatingActionButton floatingActionButtonScanCode;
+        private Clans.FabLib.FloatingActionButton floatingActionButtonScanCode;
 
         [BindView(Resource.Id.floatingActionButtonMenu)]
-        private Soldania.FabLib.FloatingActionMenu FloatingActionButtonMenu;
+        private Clans.FabLib.FloatingActionMenu FloatingActionButtonMenu;
 
         [BindView(Resource.Id.imageview_background)]
         private ImageView imageViewBackground;

@@ -15,7 +15,7 @@ using AndroidX.Core.Content;
 using AndroidX.RecyclerView.Widget;
 using Autofac;
 using CheeseBind;
-using Soldania.FabLib;
+using Clans.FabLib;
 using Google.Android.Material.TextField;
 using SyraVex.Core.Bussiness.Constants;
 using SyraVex.Core.Bussiness.Domain;
